@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no members, so attaching it adds nothing.
+/// </summary>
+public class AndroidApp : MonoBehaviour {
+	
+
+}
