@@ -33,7 +33,7 @@ public sealed class ConfigManager
     Dictionary<ConfigTypeEnum, ConfigDataBase> mConfigs = new Dictionary<ConfigTypeEnum, ConfigDataBase> ();
     void LoadConfig()
     {
-        List<System.Collections.Generic.KeyValuePair<ConfigTypeEnum,System.Type>> configList = ConfigDataBase.ConfigFileList;
+        Dictionary<ConfigTypeEnum,System.Type> configList = ConfigDataBase.ConfigFileList;
         foreach ( System.Collections.Generic.KeyValuePair<ConfigTypeEnum,System.Type> v in configList)
         {
             // Each table is read from a Resources path "Config/" plus the enum name, so a key

@@ -108,24 +108,24 @@ public class SoundsManager : MonoBehaviour
     }
     void BindListeners()
     {
-        Notification.AddListener<string>(NotificationType.Sounds, (int)Notification.Sounds.PlayMusic, new Notification.Callback<string>(OnPlayMusic));
-        Notification.AddListener(NotificationType.Sounds, (int)Notification.Sounds.StopMusic, new Notification.Callback(OnStopMusic));
+        Notification.AddListener<string>(NotificationType.Sounds, (int)SoundsEvent.PlayMusic, new Notification.Callback<string>(OnPlayMusic));
+        Notification.AddListener(NotificationType.Sounds, (int)SoundsEvent.StopMusic, new Notification.Callback(OnStopMusic));
         
-        Notification.AddListener<string>(NotificationType.Sounds, (int)Notification.Sounds.PlayCv, new Notification.Callback<string>(OnPlayCv));
-        Notification.AddListener(NotificationType.Sounds, (int)Notification.Sounds.StopCv, new Notification.Callback(OnStopCv));
+        Notification.AddListener<string>(NotificationType.Sounds, (int)SoundsEvent.PlayCv, new Notification.Callback<string>(OnPlayCv));
+        Notification.AddListener(NotificationType.Sounds, (int)SoundsEvent.StopCv, new Notification.Callback(OnStopCv));
 
-        Notification.AddListener<string>(NotificationType.Sounds, (int)Notification.Sounds.PlaySound, new Notification.Callback<string>(OnPlaySound));
-        Notification.AddListener<string>(NotificationType.Sounds, (int)Notification.Sounds.StopSound, new Notification.Callback<string>(OnStopSound));
-        Notification.AddListener(NotificationType.Sounds, (int)Notification.Sounds.StopAllSound, new Notification.Callback(OnStopAllSounds));
+        Notification.AddListener<string>(NotificationType.Sounds, (int)SoundsEvent.PlaySound, new Notification.Callback<string>(OnPlaySound));
+        Notification.AddListener<string>(NotificationType.Sounds, (int)SoundsEvent.StopSound, new Notification.Callback<string>(OnStopSound));
+        Notification.AddListener(NotificationType.Sounds, (int)SoundsEvent.StopAllSounds, new Notification.Callback(OnStopAllSounds));
 
-        Notification.AddListener<bool>(NotificationType.Sounds, (int)Notification.Sounds.MuteMusic, new Notification.Callback<bool>(MuteMusic));
-        Notification.AddListener<bool>(NotificationType.Sounds, (int)Notification.Sounds.MuteSound, new Notification.Callback<bool>(MuteSound));
-        Notification.AddListener<bool>(NotificationType.Sounds, (int)Notification.Sounds.MuteCv, new Notification.Callback<bool>(MuteCv));
+        Notification.AddListener<bool>(NotificationType.Sounds, (int)SoundsEvent.MuteMusic, new Notification.Callback<bool>(MuteMusic));
+        Notification.AddListener<bool>(NotificationType.Sounds, (int)SoundsEvent.MuteSound, new Notification.Callback<bool>(MuteSound));
+        Notification.AddListener<bool>(NotificationType.Sounds, (int)SoundsEvent.MuteCv, new Notification.Callback<bool>(MuteCv));
 
-        Notification.AddListener<float>(NotificationType.Sounds, (int)Notification.Sounds.SetMusicVolume, new Notification.Callback<float>(OnSetMusicVolume));
-        Notification.AddListener<float>(NotificationType.Sounds, (int)Notification.Sounds.SetSoundVolume, new Notification.Callback<float>(OnSetSoundVolume));
-        Notification.AddListener<float>(NotificationType.Sounds, (int)Notification.Sounds.SetCvVolume, new Notification.Callback<float>(OnSetCvVolume));
-        Notification.AddListener<AudioSourceHolder>(NotificationType.Sounds, (int)Notification.Sounds.PlayOver, new Notification.Callback<AudioSourceHolder>(OnPlayOver));
+        Notification.AddListener<float>(NotificationType.Sounds, (int)SoundsEvent.SetMusicVolume, new Notification.Callback<float>(OnSetMusicVolume));
+        Notification.AddListener<float>(NotificationType.Sounds, (int)SoundsEvent.SetSoundVolume, new Notification.Callback<float>(OnSetSoundVolume));
+        Notification.AddListener<float>(NotificationType.Sounds, (int)SoundsEvent.SetCvVolume, new Notification.Callback<float>(OnSetCvVolume));
+        Notification.AddListener<AudioSourceHolder>(NotificationType.Sounds, (int)SoundsEvent.PlayOver, new Notification.Callback<AudioSourceHolder>(OnPlayOver));
     }
     void OnPlayMusic(string clipName)
     {

@@ -99,6 +99,7 @@ public class TaskView : ViewBase {
     Dictionary<GameObject, int> GoBtnDic = new Dictionary<GameObject, int>();
     private void OnGetBtnDic(GameObject go) {
         PlayBtnClickSound();
+        int taskId = GetBtnDic[go];
         // State 2 marks the task as claimed for the current day, which moves it to the bottom on
         // the rebuild below.
         PlayerPrefs.SetInt(GlobalDefine.kKeyTaskState(GetBtnDic[go], ViewCommonElement.currentData), 2);
@@ -109,8 +110,8 @@ public class TaskView : ViewBase {
         // Index 4 names the TipsView method that the confirm button calls; the 10-diamond figure
         // here must match WatchAdSuccess.
         object[] args = { "领取奖励",
-            ConfigDataTask.id_Dic[GetBtnDic[go]].name + " 任务完成\n已获得奖励 "
-            + ConfigDataTask.id_Dic[GetBtnDic[go]].diamondReward
+            ConfigDataTask.id_Dic[taskId].name + " 任务完成\n已获得奖励 "
+            + ConfigDataTask.id_Dic[taskId].diamondReward
             + "钻石\n观看广告可额外获得奖励 " + 10 + "钻石",
             "当然观影拿钻石", "放弃" + 10 + "钻石", "DoubleTaskReward"};
         ViewManager.instance.ShowChildView(ViewType.TipsView, args);

@@ -288,6 +288,6 @@ public class TitleView : ViewBase {
         CharacterManager.instance.character.GetComponent<ModifyBody>().BreastSize = (int)(BreastSizeScrollBar.value * 100f);
     }
     public void OnHeightScrollBarChange() {
-        CharacterManager.instance.character.GetComponent<ModifyBody>().BreastSpacing = (int)(HeightScrollBar.value * 100f);
+        CharacterManager.instance.character.GetComponent<ModifyBody>().Height = (int)(HeightScrollBar.value * 100f);
     }
 }

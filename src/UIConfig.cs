@@ -22,9 +22,9 @@ public enum ViewType
 {
     /// <summary>
     /// Placeholder kind with no entry in s_viewPrefabPathDic, so indexing the dictionary with it
-    /// throws KeyNotFoundException; use TryGetValue when the kind may be Null.
+    /// throws KeyNotFoundException; use TryGetValue when the kind may be INVALID.
     /// </summary>
-    Null, 
+    INVALID, 
     FirstView,
     MainView,
     CameraView,

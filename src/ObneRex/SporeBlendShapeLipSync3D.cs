@@ -227,7 +227,7 @@ namespace ObneRex
                 }
             }
 
-            if (this.dataType == ELipDataType.Separate)
+            if (this.dataType == ELipDataType.SingleBlend)
             {
                 if (average < saySmallTrigger)
                 {
