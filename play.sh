@@ -7,7 +7,10 @@ out=player/bin/Debug/net10.0
 server=stubs/TimeServer/bin/Debug/net10.0/TimeServer.dll
 stamp=$out/.built
 if [ ! -f "$stamp" ] || [ -n "$(find src stubs player -path '*/bin' -prune -o -path '*/obj' -prune -o -type f -newer "$stamp" -print -quit)" ]; then
-  dotnet build player/Player.csproj -nologo -v q -clp:ErrorsOnly >&2 && dotnet build stubs/TimeServer -nologo -v q -clp:ErrorsOnly >&2 && touch "$stamp"
+  for p in player/Player.csproj stubs/TimeServer; do
+    log=$(dotnet build "$p" -nologo -v q 2>&1) || { echo "$log" | grep -E "error" >&2; exit 1; }
+  done
+  touch "$stamp"
 fi
 portfile=$(mktemp)
 dotnet "$server" >"$portfile" &

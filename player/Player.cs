@@ -1,7 +1,6 @@
 // The start (stands in for Unity running the scene): builds the scene, runs the frames, and turns
 // typed commands into what a player's taps, drags, tilts and typing would send to the game.
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Text;
@@ -112,16 +111,18 @@ public sealed class Player
 
     static Transform UIRoot { get { return GameManager.instance.uiRoot.transform; } }
 
-    // PATH below the UI root, or the only active object whose path ends with PATH.
+    // PATH below the UI root as Transform.Find takes it, or the only active object whose path ends
+    // with PATH; "Name#2" is the second active sibling of that name (clones share their name).
     static string Find(string path, out GameObject go)
     {
         Transform t = UIRoot.Find(path);
-        if (t == null)
+        if (t == null || !t.gameObject.activeInHierarchy)
         {
-            var found = EngineLoop.Roots.SelectMany(r => r.GetComponentsInChildren<Transform>())
-                .Where(x => Path(x, null) == path || Path(x, null).EndsWith("/" + path)).ToList();
-            if (found.Count > 1) return path + ": " + found.Count + " active objects have that name";
-            t = found.FirstOrDefault();
+            var all = EngineLoop.Roots.SelectMany(r => r.GetComponentsInChildren<Transform>()).ToList();
+            var found = all.Where(x => Ends(Path(x, null), path)).ToList();
+            if (found.Count == 0) found = all.Where(x => Ends(Path(x, null, false), path)).ToList();
+            if (found.Count > 1) { go = null; return path + ": " + found.Count + " active objects have that path (add #N)"; }
+            t = found.FirstOrDefault() ?? t;
         }
         go = t != null ? t.gameObject : null;
         if (go == null) return path + ": no such object";
@@ -129,10 +130,23 @@ public sealed class Player
         return null;
     }
 
-    static string Path(Transform t, Transform below)
+    // The path from 'below' (or the scene root), with "#k" on names that active siblings share.
+    static bool Ends(string full, string path) { return full == path || full.EndsWith("/" + path); }
+
+    static string Path(Transform t, Transform below, bool indexed = true)
     {
-        string p = t.name;
-        for (Transform x = t.parent; x != null && x != below; x = x.parent) p = x.name + "/" + p;
+        string p = null;
+        for (Transform x = t; x != null && x != below; x = x.parent)
+        {
+            string name = x.name;
+            if (x.parent != null && indexed)
+            {
+                var same = Enumerable.Range(0, x.parent.childCount).Select(i => x.parent.GetChild(i))
+                    .Where(c => c.name == x.name && c.gameObject.activeInHierarchy).ToList();
+                if (same.Count > 1) name += "#" + (same.IndexOf(x) + 1);
+            }
+            p = p == null ? name : name + "/" + p;
+        }
         return p;
     }
 
@@ -164,7 +178,7 @@ public sealed class Player
         {
             Animator animator = coach.GetComponent<Animator>();
             sb.Append("coach: ").Append(coach.name).Append(coach.activeInHierarchy ? "" : " (hidden)");
-            if (animator != null) sb.Append(" state ").Append(animator.StateName).Append(' ').Append(F(animator.NormalizedTime));
+            if (animator != null && !string.IsNullOrEmpty(animator.currentStateName)) sb.Append(" state ").Append(animator.currentStateName).Append(' ').Append(F(animator.GetCurrentAnimatorStateInfo(0).normalizedTime));
             sb.Append('\n');
         }
         foreach (AudioSource source in UnityEngine.Object.FindObjectsOfType<AudioSource>())
@@ -188,6 +202,8 @@ public sealed class Player
             else if (c is UIProgressBar bar) sb.Append(c is UIScrollBar ? " scrollbar " : " slider ").Append(F(bar.value));
             else if (c is UIInput input) sb.Append(" input \"").Append(input.value).Append('"');
         }
+        Collider collider = go.GetComponent<Collider>();
+        if ((collider != null && collider.enabled) || go.GetComponent<UIEventListener>() != null) sb.Append(" button");
         return sb.ToString();
     }
 
@@ -197,9 +213,10 @@ public sealed class Player
         Console.OutputEncoding = Encoding.UTF8;
         Player player = Start();
         string line;
-        while (!player.Ended && (line = Console.ReadLine()) != null)
+        while (!player.Ended)
         {
-            string output = player.Run(line);
+            // The end of input closes the game as quit does (PlayerPrefs saved).
+            string output = player.Run((line = Console.ReadLine()) ?? "quit");
             if (output.Length > 0) Console.WriteLine(output);
         }
     }

@@ -139,6 +139,7 @@ namespace UnityEngine
             Time.ResetClock();
             PlayerPrefs.Forget();
             Resources.ClearCache();
+            GUIUtility.systemCopyBuffer = "";
             QuitRequested = false;
         }
 

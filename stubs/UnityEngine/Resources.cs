@@ -66,7 +66,7 @@ namespace UnityEngine
                 return Cached(type.FullName + ":" + path, () =>
                 {
                     var o = (Object)Activator.CreateInstance(type, true);
-                    o.name = path;
+                    o.name = Path.GetFileName(path);
                     return o;
                 });
             return null;
