@@ -28,7 +28,7 @@ static class Session
     {
         var p = Start();
         p.Run("wait 3");
-        p.Run("click TipsView/ConfirmBtn");
+        p.Run("click ConfirmBtn");
         p.Run("click AnyKeyBtn");
         p.Run("wait 2");
         return p;
