@@ -60,6 +60,12 @@ public sealed class Player
                         EngineLoop.Frame();
                         return "";
                     }
+                case "where":
+                    {
+                        if (w.Length != 2) break;
+                        string error = Find(w[1], out GameObject go);
+                        return error ?? w[1] + " at " + F(go.transform.localPosition);
+                    }
                 case "touch":
                     if (!numbers(2)) break;
                     Input.SetMousePosition(new Vector3(n[0], n[1], 0f));
