@@ -339,6 +339,8 @@ public class ChangeClothesGenerate : MonoBehaviour
         Utility.FindChild(head_instance, "cf_Ohitomi_L02").GetComponent<SkinnedMeshRenderer>().material = eyeMaterial;
         Utility.FindChild(head_instance, "cf_Ohitomi_R02").GetComponent<SkinnedMeshRenderer>().material = eyeMaterial;
         SoundsManager.instance.cvSource = head_instance.GetComponent<AudioSource>();
+        SoundsManager.instance.cvSource.volume = SoundsManager.instance.cvVolume;
+        SoundsManager.instance.cvSource.mute = SoundsManager.instance.isMuteCv;
     }
 
     /// <summary>
