@@ -52,6 +52,7 @@ public sealed class Player
                     {
                         string[] parts = command.Trim().Split((char[])null, 3, StringSplitOptions.RemoveEmptyEntries);
                         if (parts.Length < 2) break;
+                        if (Together.TGSDK.AdTimeLeft > 0f) return parts[1] + ": an ad covers the screen";
                         string error = Find(parts[1], out GameObject go);
                         if (error != null) return error;
                         UIInput input = go.GetComponent<UIInput>();
@@ -62,6 +63,7 @@ public sealed class Player
                     }
                 case "touch":
                     if (!numbers(2)) break;
+                    if (Together.TGSDK.AdTimeLeft > 0f) return "touch: an ad covers the screen";
                     Input.SetMousePosition(new Vector3(n[0], n[1], 0f));
                     Input.PressMouse(0);
                     Frames(2);
@@ -99,6 +101,7 @@ public sealed class Player
     // NGUI's message to each component of the object, in order, then one frame.
     string Send(string path, string message, object value)
     {
+        if (Together.TGSDK.AdTimeLeft > 0f) return path + ": an ad covers the screen";
         string error = Find(path, out GameObject go);
         if (error != null) return error;
         Collider collider = go.GetComponent<Collider>();
@@ -153,7 +156,7 @@ public sealed class Player
     static string F(float f) { return f.ToString("0.00", CultureInfo.InvariantCulture); }
     static string F(Vector3 v) { return "(" + F(v.x) + ", " + F(v.y) + ", " + F(v.z) + ")"; }
 
-    /// <summary>What the screen shows: view, UI widgets, toasts, camera, coach, sounds, clipboard.</summary>
+    /// <summary>What the screen shows: view, UI widgets, toasts, camera, coach, sounds, a playing ad, clipboard.</summary>
     string Screen()
     {
         var sb = new StringBuilder();
@@ -184,6 +187,8 @@ public sealed class Player
         foreach (AudioSource source in UnityEngine.Object.FindObjectsOfType<AudioSource>())
             if (source.isPlaying && source.clip != null)
                 sb.Append("sound: ").Append(source.clip.name).Append(" volume ").Append(F(source.volume)).Append(source.mute ? " muted" : "").Append('\n');
+        if (Together.TGSDK.AdTimeLeft > 0f)
+            sb.Append("ad: playing, ").Append(Math.Ceiling(Together.TGSDK.AdTimeLeft)).Append(" s left\n");
         if (!string.IsNullOrEmpty(GUIUtility.systemCopyBuffer))
             sb.Append("clipboard: ").Append(GUIUtility.systemCopyBuffer).Append('\n');
         return sb.ToString().TrimEnd('\n');

@@ -77,6 +77,9 @@ namespace Together
             return Scenes.TryGetValue(scene, out name) ? name : "";
         }
 
+        /// <summary>Seconds left of the ad that is playing (a rewarded ad covers the screen), 0 when none plays.</summary>
+        public static float AdTimeLeft { get { return sPlayer != null && sPlayer.Playing ? Math.Max(0f, sPlayer.End - Time.realtimeSinceStartup) : 0f; } }
+
         public static bool CouldShowAd(string scene)
         {
             return sLoaded.Contains(scene) && (sPlayer == null || !sPlayer.Playing);
@@ -105,6 +108,7 @@ namespace Together
     internal class TGSDKAdPlayer : MonoBehaviour
     {
         public bool Playing;
+        public float End;
 
         public void Play(string scene)
         {
@@ -114,8 +118,8 @@ namespace Together
 
         private IEnumerator PlayAd(string scene)
         {
-            float end = Time.realtimeSinceStartup + TGSDK.AdLength;
-            while (Time.realtimeSinceStartup < end) yield return null;
+            End = Time.realtimeSinceStartup + TGSDK.AdLength;
+            while (Time.realtimeSinceStartup < End) yield return null;
             Playing = false;
             if (TGSDK.AdCloseCallback != null) TGSDK.AdCloseCallback(scene, "", true);
         }
