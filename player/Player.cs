@@ -180,6 +180,9 @@ public sealed class Player
             sb.Append("coach: ").Append(coach.name).Append(coach.activeInHierarchy ? "" : " (hidden)");
             if (animator != null && !string.IsNullOrEmpty(animator.currentStateName)) sb.Append(" state ").Append(animator.currentStateName).Append(' ').Append(F(animator.GetCurrentAnimatorStateInfo(0).normalizedTime));
             sb.Append('\n');
+            Transform phone = Utility.FindChild(coach, "Phone");
+            if (phone != null && phone.gameObject.activeInHierarchy)
+                sb.Append("phone: on ").Append(phone.parent.name).Append(' ').Append(F(phone.localPosition)).Append(" euler ").Append(F(phone.localEulerAngles)).Append('\n');
         }
         foreach (AudioSource source in UnityEngine.Object.FindObjectsOfType<AudioSource>())
             if (source.isPlaying && source.clip != null)

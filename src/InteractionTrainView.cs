@@ -147,8 +147,8 @@ public class InteractionTrainView : ViewBase
                 MaxValueLabel.text = "屏幕朝上";
                 break;
             case (int)InteractionType.TouchStart_TouchEnd:
-                // Tap mode only binds the centre button here; methodInfo is left as set by any
-                // earlier showing, so Update may still invoke a sensor method.
+                // Tap mode binds the centre button; no sensor method runs in Update.
+                methodInfo = null;
                 UIEventListener.Get(CenterButton).onClick = OnCenterBtn;
                 ValueBar.gameObject.SetActive(false);
                 TargetBar.gameObject.SetActive(false);

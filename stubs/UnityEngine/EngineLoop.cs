@@ -137,6 +137,7 @@ namespace UnityEngine
             running.Clear();
             pendingDestroy.Clear();
             Time.ResetClock();
+            Input.Reset();
             PlayerPrefs.Forget();
             Resources.ClearCache();
             GUIUtility.systemCopyBuffer = "";

@@ -35,6 +35,15 @@ namespace UnityEngine
         public static void SetAcceleration(Vector3 a) { accel = a; }
         public static void SetGyroAttitude(Quaternion q) { gyroscope.m_Attitude = q; }
 
+        // Called by EngineLoop.Reset: a fresh engine starts with the phone at rest and no button held.
+        internal static void Reset()
+        {
+            accel = new Vector3(0f, 0f, -1f);
+            gyroscope.m_Attitude = Quaternion.identity;
+            gyroscope.enabled = false;
+            for (int b = 0; b < Buttons; b++) down[b] = held[b] = up[b] = releaseNext[b] = false;
+        }
+
         // Called by EngineLoop.Frame at the end of each frame.
         internal static void NextFrame()
         {
