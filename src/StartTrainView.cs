@@ -680,15 +680,14 @@ public class StartTrainView : ViewBase
     /// <returns></returns>
     IEnumerator RecordTrainTiming()
     {
-        int time = 0;
-        int todayTrainTime = PlayerPrefs.GetInt(GlobalDefine.kKeyDataTrainTime(ViewCommonElement.currentData), 0);
+        // The counter goes on from thisTrainTime (args[0] when returning from SportExpressView),
+        // whose seconds the stored daily total already holds.
+        int time = thisTrainTime;
+        int todayTrainTime = PlayerPrefs.GetInt(GlobalDefine.kKeyDataTrainTime(ViewCommonElement.currentData), 0) - thisTrainTime;
         while (true)
         {
             if (trainState)
             {
-                // thisTrainTime is overwritten from this coroutine's own counter, which starts at
-                // 0, so a value passed in through args[0] is shown once and then replaced by 0, 1,
-                // 2… once training resumes.
                 thisTrainTime = time;
                 thisTimeLabel.text = IntToTimeStr(thisTrainTime);
                 time++;
