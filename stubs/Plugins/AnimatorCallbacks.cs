@@ -71,15 +71,8 @@ namespace KT.Core
 {
     public static class AnimatorCallbackExtensions
     {
-        public static void OnOver(this Animator animator, bool once, Action action)
-        {
-            KT.AnimatorCallbackRunner.Of(animator).Arm(once, action);
-        }
-
-        public static void ClearAllCallBack(this Animator animator, bool all)
-        {
-            KT.AnimatorCallbackRunner.Of(animator).Clear(all);
-        }
+        public static void OnOver(this Animator animator, bool once, Action action) => KT.AnimatorCallbackRunner.Of(animator).Arm(once, action);
+        public static void ClearAllCallBack(this Animator animator, bool all) => KT.AnimatorCallbackRunner.Of(animator).Clear(all);
     }
 }
 
@@ -87,14 +80,7 @@ namespace IXTADOR.Core
 {
     public static class AnimatorCallbackExtensions
     {
-        public static void OnOver(this Animator animator, bool once, Action action)
-        {
-            KT.AnimatorCallbackRunner.Of(animator).Arm(once, action);
-        }
-
-        public static void ClearAllCallBack(this Animator animator, bool all)
-        {
-            KT.AnimatorCallbackRunner.Of(animator).Clear(all);
-        }
+        public static void OnOver(this Animator animator, bool once, Action action) => KT.AnimatorCallbackRunner.Of(animator).Arm(once, action);
+        public static void ClearAllCallBack(this Animator animator, bool all) => KT.AnimatorCallbackRunner.Of(animator).Clear(all);
     }
 }

@@ -34,5 +34,4 @@ public class DynamicBone : MonoBehaviour
 public class DynamicBoneCollider : DynamicBoneColliderBase
 {
     public float m_Radius = 0.5f;
-    public float m_Height;
 }

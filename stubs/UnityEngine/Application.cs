@@ -6,8 +6,6 @@ namespace UnityEngine
 {
     public static class Application
     {
-        public static bool isPlaying => true;
-        public static bool isEditor => false;
         public static int targetFrameRate { get; set; } = -1;
 
         // $GAME_DATA_DIR when set (read at each access), else ~/.fitness-game; created if missing.
@@ -23,7 +21,6 @@ namespace UnityEngine
             }
         }
         public static string streamingAssetsPath => Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
-        public static string dataPath => AppContext.BaseDirectory.TrimEnd('/', '\\');
 
         // Saves PlayerPrefs and asks the player to end.
         public static void Quit()

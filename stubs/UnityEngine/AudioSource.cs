@@ -3,13 +3,12 @@ using System;
 
 namespace UnityEngine
 {
-    public enum FFTWindow { Rectangular = 0, Triangle = 1, Hamming = 2, Hanning = 3, Blackman = 4, BlackmanHarris = 5 }
+    public enum FFTWindow { BlackmanHarris = 5 }
 
     public class AudioClip : Object
     {
         [SerializeField] float m_Length = 1f;
 
-        public AudioClip() { }
         public float length { get { return m_Length; } }
     }
 

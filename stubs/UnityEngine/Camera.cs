@@ -3,9 +3,8 @@ using System;
 
 namespace UnityEngine
 {
-    public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
-    public enum RenderingPath { UsePlayerSettings = -1, VertexLit = 0, Forward = 1, DeferredLighting = 2, DeferredShading = 3 }
-    [Flags] public enum DepthTextureMode { None = 0, Depth = 1, DepthNormals = 2, MotionVectors = 4 }
+    public enum CameraClearFlags { Skybox = 1, SolidColor = 2 }
+    public enum RenderingPath { UsePlayerSettings = -1, VertexLit = 0, Forward = 1 }
 
     public class Camera : Behaviour
     {
@@ -13,15 +12,12 @@ namespace UnityEngine
         public bool orthographic;
         public float orthographicSize = 5f;
         public float nearClipPlane = 0.3f;
-        public float farClipPlane = 1000f;
-        public float depth;
         public int cullingMask = -1;
         public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
         public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
         public Rect rect = new Rect(0f, 0f, 1f, 1f);
         public RenderingPath renderingPath = RenderingPath.UsePlayerSettings;
         public bool allowHDR;
-        public DepthTextureMode depthTextureMode;
         public RenderTexture targetTexture;
         [SerializeField] float m_Aspect = -1f;
 
@@ -102,6 +98,5 @@ namespace UnityEngine
 
         public void SetTargetBuffers(RenderBuffer colorBuffer, RenderBuffer depthBuffer) { }
         public void RenderWithShader(Shader shader, string replacementTag) { }
-        public void Render() { }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's player loop: the scene registry, lifecycle messages, coroutines, Invoke and delayed Destroy, one 1/60 s frame at a time.
+// Stand-in for Unity's player loop: the scene registry, lifecycle messages, coroutines and delayed Destroy, one 1/60 s frame at a time.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -34,17 +34,15 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour Owner;
-        internal readonly IEnumerator Root;
-        internal readonly string MethodName;
         internal readonly Stack<IEnumerator> Stack = new Stack<IEnumerator>();
         internal bool Done;
         internal object Wait;          // what it waits for: null (a frame), WaitForSeconds, WaitForEndOfFrame, Coroutine, WWW, AsyncOperation
         internal double ResumeAt;
         internal int ResumeFrame;
 
-        internal Coroutine(MonoBehaviour owner, IEnumerator root, string methodName)
+        internal Coroutine(MonoBehaviour owner, IEnumerator root)
         {
-            Owner = owner; Root = root; MethodName = methodName; Stack.Push(root);
+            Owner = owner; Stack.Push(root);
         }
         internal void Stop()
         {
@@ -55,11 +53,6 @@ namespace UnityEngine
 
     public static class EngineLoop
     {
-        internal sealed class Invocation
-        {
-            internal MonoBehaviour Owner; internal string Method; internal double At; internal float Repeat;
-        }
-
         const double Step = 1.0 / 60.0;
         static readonly List<GameObject> objects = new List<GameObject>();
         static readonly List<Coroutine> running = new List<Coroutine>();
@@ -74,11 +67,6 @@ namespace UnityEngine
                 foreach (var go in objects.ToArray())
                     if (!go.destroyed && go.transform.parent == null) yield return go;
             }
-        }
-
-        internal static IEnumerable<GameObject> AllObjects()
-        {
-            foreach (var go in objects.ToArray()) if (!go.destroyed) yield return go;
         }
 
         // ---------- the frame ----------
@@ -103,7 +91,6 @@ namespace UnityEngine
                     try { c.EngineTick(); } catch (Exception ex) { Debug.LogException(ex); }
                 }
 
-            RunInvokes();
             foreach (var co in running.ToArray())
             {
                 if (co.Done || co.Wait is WaitForEndOfFrame) continue;
@@ -165,7 +152,6 @@ namespace UnityEngine
             {
                 c.awoken = true;
                 if (c is MonoBehaviour) Call((MonoBehaviour)c, "Awake");
-                else try { c.EngineAwake(); } catch (Exception ex) { Debug.LogException(ex); }
             }
             if (!c.go.activeInHierarchy) return false;
             if (c is MonoBehaviour mb && mb.m_Enabled && !mb.enableCalled && !mb.destroyed) CallEnable(mb);
@@ -235,7 +221,6 @@ namespace UnityEngine
             if (c is MonoBehaviour mb)
             {
                 mb.StopAllCoroutines();
-                mb.invokes.Clear();
                 if (mb.awoken) Call(mb, "OnDestroy");
             }
             c.destroyed = true;
@@ -335,29 +320,6 @@ namespace UnityEngine
                 c.ResumeFrame = Time.frameCount + 1;
                 if (y is WaitForSeconds ws) c.ResumeAt = Time.timeD + ws.seconds;
                 return;
-            }
-        }
-
-        // ---------- Invoke ----------
-        internal static void AddInvoke(MonoBehaviour mb, string method, float time, float repeat) =>
-            mb.invokes.Add(new Invocation { Owner = mb, Method = method, At = Time.timeD + time, Repeat = repeat });
-
-        static void RunInvokes()
-        {
-            foreach (var go in objects.ToArray())
-            {
-                if (go.destroyed || !go.activeInHierarchy) continue;
-                foreach (var c in go.components.ToArray())
-                {
-                    if (!(c is MonoBehaviour mb) || mb.invokes.Count == 0) continue;
-                    foreach (var inv in mb.invokes.ToArray())
-                    {
-                        if (inv.At > Time.timeD + 1e-6 || !mb.invokes.Contains(inv)) continue;
-                        if (inv.Repeat > 0) inv.At += inv.Repeat; else mb.invokes.Remove(inv);
-                        var m = Lifecycle(mb.GetType(), inv.Method);
-                        if (m != null) CallMethod(mb, m, null);
-                    }
-                }
             }
         }
     }

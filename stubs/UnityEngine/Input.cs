@@ -1,4 +1,4 @@
-// Stand-in for Unity's Input: mouse, accelerometer and gyro values that the player's commands set (a tap is down one frame, up the next).
+// Stand-in for Unity's Input: mouse, accelerometer and gyro values that the player's commands set (a tap's button comes up the frame after it is pressed).
 namespace UnityEngine
 {
     public class Gyroscope
@@ -11,7 +11,7 @@ namespace UnityEngine
     public static class Input
     {
         const int Buttons = 3;
-        static readonly bool[] down = new bool[Buttons], held = new bool[Buttons], up = new bool[Buttons], releaseNext = new bool[Buttons];
+        static readonly bool[] up = new bool[Buttons], releaseNext = new bool[Buttons];
         static Vector3 mouse;
         static Vector3 accel = new Vector3(0f, 0f, -1f);
         static readonly Gyroscope gyroscope = new Gyroscope();
@@ -19,18 +19,16 @@ namespace UnityEngine
         public static Vector3 mousePosition { get { return mouse; } }
         public static Vector3 acceleration { get { return accel; } }
         public static Gyroscope gyro { get { return gyroscope; } }
-        public static bool GetMouseButton(int button) { return Valid(button) && held[button]; }
-        public static bool GetMouseButtonDown(int button) { return Valid(button) && down[button]; }
         public static bool GetMouseButtonUp(int button) { return Valid(button) && up[button]; }
         static bool Valid(int b) { return b >= 0 && b < Buttons; }
 
         // ---- hooks for the player (not Unity API) ----
         public static void SetMousePosition(Vector3 position) { mouse = position; }
-        // A tap: down and held during the next frame, up during the frame after.
+        // A tap: the button is pressed during the next frame and comes up during the frame after.
         public static void PressMouse(int button)
         {
             if (!Valid(button)) return;
-            down[button] = true; held[button] = true; releaseNext[button] = true;
+            releaseNext[button] = true;
         }
         public static void SetAcceleration(Vector3 a) { accel = a; }
         public static void SetGyroAttitude(Quaternion q) { gyroscope.m_Attitude = q; }
@@ -41,17 +39,13 @@ namespace UnityEngine
             accel = new Vector3(0f, 0f, -1f);
             gyroscope.m_Attitude = Quaternion.identity;
             gyroscope.enabled = false;
-            for (int b = 0; b < Buttons; b++) down[b] = held[b] = up[b] = releaseNext[b] = false;
+            for (int b = 0; b < Buttons; b++) up[b] = releaseNext[b] = false;
         }
 
         // Called by EngineLoop.Frame at the end of each frame.
         internal static void NextFrame()
         {
-            for (int b = 0; b < Buttons; b++)
-            {
-                up[b] = false; down[b] = false;
-                if (releaseNext[b]) { held[b] = false; up[b] = true; releaseNext[b] = false; }
-            }
+            for (int b = 0; b < Buttons; b++) { up[b] = releaseNext[b]; releaseNext[b] = false; }
         }
     }
 }

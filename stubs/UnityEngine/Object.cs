@@ -7,7 +7,7 @@ using System.Reflection;
 namespace UnityEngine
 {
     [Flags]
-    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
+    public enum HideFlags { HideAndDontSave = 61 }
 
     public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
 
@@ -17,8 +17,6 @@ namespace UnityEngine
         readonly int instanceId = ++nextId;
         internal bool destroyed;
         string objName = "";
-
-        public Object() { }
 
         public string name { get => GetName(); set => SetName(value); }
         internal virtual string GetName() => objName;
@@ -41,18 +39,11 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) => !(a == b);
 
         // ---------- Instantiate ----------
-        public static Object Instantiate(Object original) => Clone(original, null, false, null, null);
-        public static Object Instantiate(Object original, Transform parent) => Clone(original, parent, false, null, null);
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) => Clone(original, parent, instantiateInWorldSpace, null, null);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Clone(original, null, true, position, rotation);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => Clone(original, parent, true, position, rotation);
-        public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, false, null, null);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, false, null, null);
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Clone(original, parent, worldPositionStays, null, null);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone(original, null, true, position, rotation);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Clone(original, parent, true, position, rotation);
+        public static Object Instantiate(Object original) => Clone(original, null);
+        public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null);
+        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent);
 
-        static Object Clone(Object original, Transform parent, bool worldStays, Vector3? pos, Quaternion? rot)
+        static Object Clone(Object original, Transform parent)
         {
             if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject srcGo = original as GameObject ?? (original as Component)?.gameObject;
@@ -70,18 +61,7 @@ namespace UnityEngine
             foreach (var pair in map)
                 if (pair.Key is Component sc && !(sc is Transform)) CopyFields(sc, (Component)pair.Value, map);
             clone.name = srcGo.name + "(Clone)";
-            Transform t = clone.transform, st = srcGo.transform;
-            if (pos.HasValue)
-            {
-                t.SetParentRaw(parent);
-                t.position = pos.Value; t.rotation = rot.Value;
-            }
-            else if (parent != null && worldStays)
-            {
-                t.SetParentRaw(parent);
-                t.position = st.position; t.rotation = st.rotation;
-            }
-            else t.SetParentRaw(parent);
+            clone.transform.SetParentRaw(parent);
             EngineLoop.Register(clone);
             if (clone.activeInHierarchy) EngineLoop.Activate(clone);
             return original is Component ? map[original] : clone;
@@ -212,6 +192,5 @@ namespace UnityEngine
             foreach (var o in EngineLoop.FindObjects(typeof(T))) list.Add((T)o);
             return list.ToArray();
         }
-        public static Object[] FindObjectsOfType(Type type) => new List<Object>(EngineLoop.FindObjects(type)).ToArray();
     }
 }

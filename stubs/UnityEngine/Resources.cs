@@ -9,27 +9,20 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         readonly byte[] data;
-        public TextAsset() : this("") { }
-        public TextAsset(string text) { data = Encoding.UTF8.GetBytes(text ?? ""); }
         internal TextAsset(byte[] bytes) { data = bytes; }
-        public byte[] bytes => data;
-        public string text
+        public string text => Decode(data);
+
+        // UTF-8 text without a leading byte-order mark (also WWW.text).
+        internal static string Decode(byte[] bytes)
         {
-            get
-            {
-                string s = Encoding.UTF8.GetString(data);
-                return s.Length > 0 && s[0] == '\uFEFF' ? s.Substring(1) : s;
-            }
+            string s = Encoding.UTF8.GetString(bytes);
+            return s.Length > 0 && s[0] == '\uFEFF' ? s.Substring(1) : s;
         }
-        public override string ToString() => text;
     }
 
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone => true;
-        public float progress => 1f;
-        public int priority { get; set; }
-        public bool allowSceneActivation { get; set; } = true;
     }
 
     public class ResourceRequest : AsyncOperation
@@ -86,7 +79,6 @@ namespace UnityEngine
         }
 
         public static ResourceRequest LoadAsync(string path) => LoadAsync(path, typeof(Object));
-        public static ResourceRequest LoadAsync<T>(string path) where T : Object => LoadAsync(path, typeof(T));
         public static ResourceRequest LoadAsync(string path, Type type) => new ResourceRequest { loaded = Load(path, type) };
 
         public static void UnloadAsset(Object assetToUnload)

@@ -5,7 +5,6 @@ namespace UnityEngine
     {
         public static int width => 1920;
         public static int height => 1080;
-        public static float dpi => 160f;
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
     }
 

@@ -4,29 +4,26 @@ namespace UnityEngine
     public static class Time
     {
         const float Step = 1f / 60f;
-        internal static double timeD, realtime, unscaled;
+        internal static double timeD, realtime;
         static float scale = 1f;
 
         public static float time => (float)timeD;
         public static float deltaTime => Step * scale;
-        public static float unscaledTime => (float)unscaled;
         public static float unscaledDeltaTime => Step;
         public static float realtimeSinceStartup => (float)realtime;
-        public static float timeSinceLevelLoad => (float)timeD;
         public static float timeScale { get => scale; set => scale = value < 0f ? 0f : value; }
         public static int frameCount { get; private set; }
 
         internal static void Advance(double step)
         {
             timeD += step * scale;
-            unscaled += step;
             realtime += step;
             frameCount++;
         }
 
         internal static void ResetClock()
         {
-            timeD = realtime = unscaled = 0;
+            timeD = realtime = 0;
             scale = 1f;
             frameCount = 0;
         }

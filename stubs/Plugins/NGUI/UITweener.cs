@@ -9,11 +9,8 @@ public abstract class UITweener : MonoBehaviour
     public bool ignoreTimeScale = true;
     public List<EventDelegate> onFinished = new List<EventDelegate>();
 
-    private float mFactor;
+    private float mFactor; // 0 at 'from', 1 at 'to'
     private bool mForward = true;
-
-    /// <summary>0 at 'from', 1 at 'to'.</summary>
-    public float tweenFactor { get { return mFactor; } }
 
     protected abstract void OnUpdate(float factor);
 
