@@ -3,8 +3,6 @@
 /// </summary>
 public enum TaskType
 {
-    Login = 1,
-    Time = 2,
     Number = 3,
     WatchAd = 4
 }
@@ -12,8 +10,7 @@ public enum TaskType
 public enum TaskState
 {
     NotFinish = 0,
-    Finish = 1,
-    GotReward = 2
+    Finish = 1
 }
 
 /// <summary>
@@ -29,7 +26,6 @@ public enum CoachStatus
 /// </summary>
 public enum InteractionType
 {
-    None = 0,
     Gravity = 1,
     GyroRotation = 2,
     TouchStart_TouchEnd = 3
