@@ -18,11 +18,6 @@ public class FrontCoachLotteryTests
         return p;
     }
 
-    static string Label(string screen, string path)
-    {
-        var m = Regex.Match(screen, Regex.Escape(path) + " label \"([^\"]*)\"");
-        return m.Success ? m.Groups[1].Value : null;
-    }
 
     [Fact]
     public void F1_PreviewACoachBuyAnOutfitWearOneAndGoHome()
@@ -32,32 +27,32 @@ public class FrontCoachLotteryTests
         string s = p.Run("screen");
         Assert.StartsWith("view: FrontCoachView", s);
         Assert.Contains(Coaches + "CoachToggle(Clone)#1 toggle on", s);
-        Assert.Equal("小樱", Label(s, Coaches + "CoachToggle(Clone)#1/CoachNameLabel"));
-        Assert.Equal("简历完成度 0/3", Label(s, Coaches + "CoachToggle(Clone)#2/StateLabel"));
+        Assert.Equal("小樱", Session.Label(s, Coaches + "CoachToggle(Clone)#1/CoachNameLabel"));
+        Assert.Equal("简历完成度 0/3", Session.Label(s, Coaches + "CoachToggle(Clone)#2/StateLabel"));
         Assert.Contains(Coaches + "CoachToggle(Clone)#2/LockIcon", s);
         Assert.Contains(Outfits + "ClothesToggle(Clone)#1/ClothesPhoto texture \"ClothesPhoto_green\"", s);
         Assert.Contains(Outfits + "ClothesToggle(Clone)#3/StarTable/Star3", s);
         Assert.DoesNotContain(Outfits + "ClothesToggle(Clone)#1/StarTable/Star2", s);
-        Assert.Equal("150", Label(s, Outfits + "ClothesToggle(Clone)#2/LockBar/PriceLabel"));
+        Assert.Equal("150", Session.Label(s, Outfits + "ClothesToggle(Clone)#2/LockBar/PriceLabel"));
         Assert.DoesNotContain(Outfits + "ClothesToggle(Clone)#1/LockBar", s);
 
         // The preview follows the clicked coach (its stand clip); its outfits fill the list.
         p.Run("click CoachToggle(Clone)#2");
         s = p.Run("screen");
         Assert.Contains("state Stand2", s);
-        Assert.Equal("赛车服", Label(s, Outfits + "ClothesToggle(Clone)#1/ClothesNameLabel"));
+        Assert.Equal("赛车服", Session.Label(s, Outfits + "ClothesToggle(Clone)#1/ClothesNameLabel"));
         p.Run("click CoachToggle(Clone)#1");
 
         // A locked outfit opens the buy dialog on the first click; bought, it is worn and kept.
         p.Run("click ClothesToggle(Clone)#2");
         s = p.Run("screen");
         Assert.StartsWith("view: TipsView", s);
-        Assert.Equal("消耗 150钻石 解锁服装 活力橙", Label(s, "TipsView/ContentLabel"));
-        Assert.Equal("买买买！", Label(s, "TipsView/ConfirmBtn/ConfirmLabel"));
+        Assert.Equal("消耗 150钻石 解锁服装 活力橙", Session.Label(s, "TipsView/ContentLabel"));
+        Assert.Equal("买买买！", Session.Label(s, "TipsView/ConfirmBtn/ConfirmLabel"));
         p.Run("click ConfirmBtn");
         s = p.Run("screen");
         Assert.StartsWith("view: FrontCoachView", s);
-        Assert.Equal("0", Label(s, "FrontCoachView/DiamondLabel"));
+        Assert.Equal("0", Session.Label(s, "FrontCoachView/DiamondLabel"));
         Assert.DoesNotContain(Outfits + "ClothesToggle(Clone)#2/LockBar", s);
         Assert.Equal(0, PlayerPrefs.GetInt("Clothes2Locked"));
         Assert.Equal(2, PlayerPrefs.GetInt("Coach1UsingClothesId"));
@@ -78,27 +73,27 @@ public class FrontCoachLotteryTests
         p.Run("click CoachBtn");
         string s = p.Run("screen");
         Assert.StartsWith("view: LotteryView", s);
-        Assert.Equal("？？？", Label(s, "BigCardCoachNameLabel"));
-        Assert.Equal("100", Label(s, "LotteryPriceLabel"));
+        Assert.Equal("？？？", Session.Label(s, "BigCardCoachNameLabel"));
+        Assert.Equal("100", Session.Label(s, "LotteryPriceLabel"));
 
         p.Run("click HelpBtn");
         s = p.Run("screen");
-        Assert.Equal("查阅教练简历规则说明", Label(s, "TipsView/TitleLabel"));
+        Assert.Equal("查阅教练简历规则说明", Session.Label(s, "TipsView/TitleLabel"));
         p.Run("click CancelBtn");
 
         p.Run("click LotteryBtn");
         s = p.Run("screen");
-        Assert.Equal("消耗 100钻石 查阅教练简历 ", Label(s, "TipsView/ContentLabel"));
-        Assert.Equal("来，翻牌子！", Label(s, "TipsView/ConfirmBtn/ConfirmLabel"));
+        Assert.Equal("消耗 100钻石 查阅教练简历 ", Session.Label(s, "TipsView/ContentLabel"));
+        Assert.Equal("来，翻牌子！", Session.Label(s, "TipsView/ConfirmBtn/ConfirmLabel"));
         p.Run("click ConfirmBtn");
         s = p.Run("screen");
         Assert.StartsWith("view: LotteryView", s);
-        Assert.Equal("艾琳", Label(s, "BigCardCoachNameLabel"));
-        Assert.Equal("生日：6月6日", Label(s, "BigCardResumeLabel"));
-        Assert.Equal("简历完成度 1/3", Label(s, "BigCardResumeCompletionLabel"));
+        Assert.Equal("艾琳", Session.Label(s, "BigCardCoachNameLabel"));
+        Assert.Equal("生日：6月6日", Session.Label(s, "BigCardResumeLabel"));
+        Assert.Equal("简历完成度 1/3", Session.Label(s, "BigCardResumeCompletionLabel"));
         Assert.Contains("BigCardCoachTextrue texture \"CoachPhoto_carmodel\"", s);
-        Assert.Equal("简历完成度 1/3", Label(s, Coaches + "CoachToggle(Clone)#2/StateLabel"));
-        Assert.Equal("0", Label(s, "LotteryView/DiamondLabel"));
+        Assert.Equal("简历完成度 1/3", Session.Label(s, Coaches + "CoachToggle(Clone)#2/StateLabel"));
+        Assert.Equal("0", Session.Label(s, "LotteryView/DiamondLabel"));
         Assert.Equal(1, PlayerPrefs.GetInt("Coach2ResumeNumber"));
         Assert.Equal(1, PlayerPrefs.GetInt("Coach2Locked", 1));
 
@@ -112,7 +107,7 @@ public class FrontCoachLotteryTests
         var p = HomeWith(99);
         p.Run("click CoachBtn");
         p.Run("click LotteryBtn");
-        Assert.Equal("钻石不足，去获取", Label(p.Run("screen"), "TipsView/ConfirmBtn/ConfirmLabel"));
+        Assert.Equal("钻石不足，去获取", Session.Label(p.Run("screen"), "TipsView/ConfirmBtn/ConfirmLabel"));
         p.Run("click ConfirmBtn");
         Assert.StartsWith("view: LoveView", p.Run("screen"));
         Assert.Equal(99, PlayerPrefs.GetInt("Diamond"));
@@ -169,8 +164,8 @@ public class FrontCoachLotteryTests
             p.Run("click LotteryBtn");
             p.Run("click ConfirmBtn");
             string s = p.Run("screen");
-            int id = ids[Label(s, "BigCardCoachNameLabel")];
-            var m = Regex.Match(Label(s, "BigCardResumeCompletionLabel"), @"(\d)/(\d)");
+            int id = ids[Session.Label(s, "BigCardCoachNameLabel")];
+            var m = Regex.Match(Session.Label(s, "BigCardResumeCompletionLabel"), @"(\d)/(\d)");
             int got = int.Parse(m.Groups[1].Value), total = int.Parse(m.Groups[2].Value);
             Assert.Equal(got, PlayerPrefs.GetInt("Coach" + id + "ResumeNumber"));
             Assert.Equal(got == total ? 0 : 1, PlayerPrefs.GetInt("Coach" + id + "Locked", 1));
@@ -187,7 +182,7 @@ public class FrontCoachLotteryTests
         p.Run("click ReturnBtn");
         p.Run("click ReplaceFrontCoachBtn");
         last = p.Run("screen");
-        Assert.Equal("20分钟 •180千卡 •中级", Label(last, Coaches + "CoachToggle(Clone)#2/StateLabel"));
+        Assert.Equal("20分钟 •180千卡 •中级", Session.Label(last, Coaches + "CoachToggle(Clone)#2/StateLabel"));
         Assert.DoesNotContain("LockIcon", last);
         p.Run("click CoachToggle(Clone)#2");
         p.Run("click ReplaceBtn");

@@ -28,11 +28,6 @@ public class InteractionTests
         p.Run("wait 0.2");
     }
 
-    static string Label(string screen, string name)
-    {
-        var line = screen.Split('\n').First(l => l.Contains("/" + name + " label"));
-        return line.Substring(line.IndexOf(" label \"") + 8).TrimEnd('"');
-    }
 
     [Fact]
     public void ExpressViewShowsTheExerciseWithThePhoneAndLeadsOn()
@@ -41,8 +36,8 @@ public class InteractionTests
         p.Run("wait 0.3");
         string s = p.Run("screen");
         Assert.Contains("view: InteractionExpressView", s);
-        Assert.Equal("深蹲", Label(s, "SportNameLabel"));
-        Assert.Equal("深蹲的动作要领", Label(s, "KeyLabel"));
+        Assert.Equal("深蹲", Session.Label(s, "/SportNameLabel"));
+        Assert.Equal("深蹲的动作要领", Session.Label(s, "/KeyLabel"));
         Assert.Contains("state Interaction_SquatIdle", s);
         Assert.Contains("phone: on cf_j_hand_R (0.05, 0.00, 0.02) euler (-0.00, 90.00, 0.00)", s);
         Assert.Contains("sound: InteractionExpress ", s);
@@ -53,8 +48,8 @@ public class InteractionTests
         p.Run("click StartTrainBtn");
         s = p.Run("screen");
         Assert.Contains("view: InteractionTrainView", s);
-        Assert.Equal("0", Label(s, "FinishNumLabel"));
-        Assert.Equal("3", Label(s, "TargetNumLabel"));
+        Assert.Equal("0", Session.Label(s, "/FinishNumLabel"));
+        Assert.Equal("3", Session.Label(s, "/TargetNumLabel"));
         p.Run("click ExpressBtn");
         s = p.Run("screen");
         Assert.Contains("view: InteractionExpressView", s);
@@ -70,7 +65,7 @@ public class InteractionTests
         p.Run("click StartTrainBtn");
         Squat1(p);
         string s = p.Run("screen");
-        Assert.Equal("1", Label(s, "FinishNumLabel"));
+        Assert.Equal("1", Session.Label(s, "/FinishNumLabel"));
         Assert.Contains("ValueBar slider 0.75", s);
         Assert.Contains("sound: SquatTip ", s);
         Squat1(p);
@@ -78,11 +73,11 @@ public class InteractionTests
         p.Run("wait 1");
         s = p.Run("screen");
         Assert.Contains("view: InteractionResultView", s);
-        Assert.Equal("深蹲 本次互动数据", Label(s, "SportNameLabel"));
-        Assert.Equal("3", Label(s, "NumberLabel"));
+        Assert.Equal("深蹲 本次互动数据", Session.Label(s, "/SportNameLabel"));
+        Assert.Equal("3", Session.Label(s, "/NumberLabel"));
         int time = PlayerPrefs.GetInt("ThisTrainTime");
         Assert.InRange(time, 4, 8);
-        Assert.Equal(Utility.IntToTimeStr(time), Label(s, "TimeLabel"));
+        Assert.Equal(Utility.IntToTimeStr(time), Session.Label(s, "/TimeLabel"));
         Assert.Equal(3, PlayerPrefs.GetInt("TrainNumber" + Session.Today));
         Assert.Equal(3, PlayerPrefs.GetInt("TaskProgress3_" + Session.Today));
         p.Run("click HomeBtn");
@@ -100,7 +95,7 @@ public class InteractionTests
         p.Run("wait 1");
         string s = p.Run("screen");
         Assert.Contains("ValueBar slider 0.55", s);
-        Assert.Equal("0", Label(s, "FinishNumLabel"));
+        Assert.Equal("0", Session.Label(s, "/FinishNumLabel"));
 
         p.Run("click ReturnBtn");
         p.Run("click " + Crunch);
@@ -111,8 +106,8 @@ public class InteractionTests
         p.Run("gyro 20 0 0");     // screen up: 0.61, past the 0.4 target
         p.Run("wait 0.2");
         s = p.Run("screen");
-        Assert.Equal("1", Label(s, "FinishNumLabel"));
-        Assert.Equal("屏幕朝上", Label(s, "MaxValueLabel"));
+        Assert.Equal("1", Session.Label(s, "/FinishNumLabel"));
+        Assert.Equal("屏幕朝上", Session.Label(s, "/MaxValueLabel"));
     }
 
     [Fact]
@@ -126,13 +121,13 @@ public class InteractionTests
         p.Run("click StartTrainBtn");
         Squat1(p);
         string s = p.Run("screen");
-        Assert.Equal("0", Label(s, "FinishNumLabel"));
+        Assert.Equal("0", Session.Label(s, "/FinishNumLabel"));
         Assert.DoesNotContain("ValueBar", s);
 
         p.Run("click CenterButton");
         p.Run("wait 0.5");
         p.Run("click CenterButton");
-        Assert.Equal("1", Label(p.Run("screen"), "FinishNumLabel"));
+        Assert.Equal("1", Session.Label(p.Run("screen"), "/FinishNumLabel"));
         p.Run("wait 0.6");
         p.Run("click CenterButton");
         p.Run("wait 1");
@@ -140,7 +135,7 @@ public class InteractionTests
         p.Run("wait 1.1");
         s = p.Run("screen");
         Assert.Contains("view: InteractionResultView", s);
-        Assert.Equal("3", Label(s, "NumberLabel"));
+        Assert.Equal("3", Session.Label(s, "/NumberLabel"));
     }
 
     [Fact]

@@ -35,4 +35,11 @@ static class Session
     }
 
     public static string Today => DateTime.Now.ToString("yyyyMMdd");
+
+    // The text `screen` shows for the label whose path ends with `path`, or null.
+    public static string Label(string screen, string path)
+    {
+        var m = System.Text.RegularExpressions.Regex.Match(screen, System.Text.RegularExpressions.Regex.Escape(path) + " label \"([^\"]*)\"");
+        return m.Success ? m.Groups[1].Value : null;
+    }
 }
