@@ -152,7 +152,7 @@ public class StartTrainView : ViewBase
     {
         base.HideView(args);
         // Restores time after a pause, because OnPauseBtn sets timeScale to 0 and only
-        // ContinueTrain sets it back.
+        // ContinueTrain, Last and Next set it back.
         Time.timeScale = 1;
 
         Screen.sleepTimeout = SleepTimeout.SystemSetting;
@@ -223,6 +223,7 @@ public class StartTrainView : ViewBase
         ContinueBtn.SetActive(false);
         PauseBtn.SetActive(false);
         CenterNumber.SetActive(false);
+        Time.timeScale = 1;
         hideFrontBtnsCoroutine = StartCoroutine(CloseFrontBtns());
     }
 
@@ -249,6 +250,7 @@ public class StartTrainView : ViewBase
         ContinueBtn.SetActive(false);
         PauseBtn.SetActive(false);
         CenterNumber.SetActive(false);
+        Time.timeScale = 1;
         hideFrontBtnsCoroutine = StartCoroutine(CloseFrontBtns());
     }
 

@@ -217,6 +217,31 @@ public class CourseTests
     }
 
     [Fact]
+    public void LastOrNextWhilePausedStartsTheExerciseAndTimeRunsAgain()
+    {
+        var p = TrainReady();
+        p.Run("click StartTrainBtn");
+        p.Run("wait 41");
+        p.Run("click AllBtn");
+        p.Run("click PauseBtn");
+        p.Run("click LastBtn");
+        p.Run("wait 20");
+        string s = p.Run("screen");
+        Assert.Contains("BottomLeftBg/SportNameLabel label \"原地踏步\"", s);
+        Assert.Contains("FinishNumLabel label \"7\"", s);
+        Assert.Contains("thisTimeLabel label \"00:19\"", s);
+
+        p.Run("click AllBtn");
+        p.Run("click PauseBtn");
+        p.Run("click NextBtn");
+        p.Run("wait 16");
+        s = p.Run("screen");
+        Assert.Contains("BottomLeftBg/SportNameLabel label \"开合跳\"", s);
+        Assert.Contains("FinishNumLabel label \"2\"", s);
+        Assert.Contains("thisTimeLabel label \"00:23\"", s);
+    }
+
+    [Fact]
     public void AMinuteTaskIsFinishedOnceWhenTodaysTrainingTimeReachesItsTarget()
     {
         var p = TrainReady();
