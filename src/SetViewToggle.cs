@@ -31,14 +31,11 @@ public class SetViewToggle : MonoBehaviour
         BlueLine = Utility.FindChild(this.gameObject, "BlueLine");
         GreyLine = Utility.FindChild(this.gameObject, "GreyLine");
 
-        // The first toggle registered with a given Group and Id is kept, and later duplicates are
-        // ignored.
+        // The last toggle registered with a given Group and Id is kept, so a reloaded view
+        // replaces the destroyed toggles of the one before it.
         if (SetViewManager.SetViewToggleDic.ContainsKey(Group))
         {
-            if (!SetViewManager.SetViewToggleDic[Group].ContainsKey(Id))
-            {
-                SetViewManager.SetViewToggleDic[Group].Add(Id, this);
-            }
+            SetViewManager.SetViewToggleDic[Group][Id] = this;
         }
         else
         {

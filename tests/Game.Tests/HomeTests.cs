@@ -14,8 +14,10 @@ public class HomeTests
     static string Line(string screen, string start) =>
         screen.Split('\n').FirstOrDefault(l => l.StartsWith(start)) ?? "";
 
+    // The step is the only one of its row shown yellow.
     static bool Marked(string screen, string row, int step) =>
-        screen.Contains("SetView/" + row + "/Toggle" + step + "/Yellow sprite");
+        screen.Contains("SetView/" + row + "/Toggle" + step + "/Yellow sprite")
+        && System.Text.RegularExpressions.Regex.Matches(screen, "SetView/" + row + "/Toggle\\d/Yellow sprite").Count == 1;
 
     static float Yaw => Camera.main.transform.eulerAngles.y;
 
@@ -91,7 +93,7 @@ public class HomeTests
         p.Run("click SetBtn");
         AssertShown();
 
-        // After a restart the saved settings are applied again and shown.
+        // After a restart (a new scene with a new SetView) the saved settings are applied again and shown.
         string dir = Application.persistentDataPath;
         p.Run("quit");
         p = Session.Start(dataDir: dir);
