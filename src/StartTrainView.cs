@@ -203,7 +203,7 @@ public class StartTrainView : ViewBase
         trainCoroutinesList.Clear();
         currentSportIndex--;
         //如果越界则切换至上一个环节。
-        if (currentSportIndex < 0)
+        while (currentSportIndex < 0)
         {
             currentStage--;
             // Back from the very first exercise restarts it.
@@ -214,7 +214,7 @@ public class StartTrainView : ViewBase
             }
             else
             {
-                currentSportIndex = SportLists[currentStage].Count - 1;
+                currentSportIndex = (SportLists[currentStage] == null ? 0 : SportLists[currentStage].Count) - 1;
             }
         }
 
@@ -576,8 +576,8 @@ public class StartTrainView : ViewBase
                 }
                 else
                 {
-                    // Count cues wrap modulo 30: rep 31 speaks "1", and rep 30 speaks "0".
-                    Notification.Push(NotificationType.Sounds, SoundsEvent.PlayCv, GlobalDefine.kKeyCv(coachId, ((currentFinishSportNum + 1) % 30).ToString()));
+                    // Count cues wrap after 30: rep 30 speaks "30", and rep 31 speaks "1".
+                    Notification.Push(NotificationType.Sounds, SoundsEvent.PlayCv, GlobalDefine.kKeyCv(coachId, (currentFinishSportNum % 30 + 1).ToString()));
                 }
             }
 
@@ -645,7 +645,7 @@ public class StartTrainView : ViewBase
         int randomMaxNum = ConfigDataSport.id_Dic[currentSportId].cameraData.Count;
         int randomIndex = Random.Range(0, randomMaxNum);
         //如果随机的ID和前一个相同，则再随机
-        if (!CameraLerpChange.instance.Change(cameraLists[randomIndex]))
+        if (!CameraLerpChange.instance.Change(cameraLists[randomIndex]) && randomMaxNum > 1)
         {
             RandomCamera();
         }
