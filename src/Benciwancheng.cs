@@ -139,8 +139,10 @@ if(Application.platform == RuntimePlatform.WindowsEditor || Application.platform
 				tiaozhanwancheng=0;
 			}
 			base.GetComponent<UILabel>().text="挑战完成  "+tiaozhanwancheng+"/30";
-			// The session total is lowered without the zero clamp used above.
 			-- benciwancheng;
+			if(benciwancheng<0){
+				benciwancheng=0;
+			}
 		}
 	}
 	/// <summary>

@@ -19,10 +19,10 @@ public class DenfenJinyan : MonoBehaviour {
 		 int dangqiandengji=int.Parse(God.DengjiTiqu());
 		int adddJinyan=God.ShengjiJinyan(dangqiandengji);
 
-		int shuliang=God.RenwuShuliang(dangqiandengji);
+		int shuliang=God.RenwuShuliang(int.Parse(God.DangqiandengjiTiqu()));
 		int info=int.Parse(God.TotalDataTiqu(God.kemu,dateMorning));
 
-		int yongshi=God.RenwuYongshi(dangqiandengji);
+		int yongshi=God.RenwuYongshi(int.Parse(God.DangqiandengjiTiqu()));
 		int best=int.Parse(God.BestDataTiqu(God.kemu,dateMorning));
 
 		bool ShuliangGet=God.PanduanShuliangRenwuTiqu(God.kemu,dateMorning);

@@ -28,10 +28,11 @@ public class Kedu : MonoBehaviour {
     /// Ratio of the screen's aspect to 16:9, so 1.0 at 16:9 and 0.75 at 4:3. It rescales the
     /// 1280-wide reference layout when dot positions are turned into 0..1 line coordinates.
     /// </summary>
-    float pingmujiaozhengxishu = (float) Screen.width * 1.0f / Screen.height * 1.0f / 1.7777778f;
+    float pingmujiaozhengxishu;
 
     // Use this for initialization
     void Start() {
+        pingmujiaozhengxishu = (float) Screen.width * 1.0f / Screen.height * 1.0f / 1.7777778f;
 
 
 		
@@ -115,6 +116,9 @@ public class Kedu : MonoBehaviour {
 					horizscale = 1600;
 				} else if(maxx>=1600 && maxx<3200){
 					horizscale = 3200;
+				} else {
+					horizscale = 6400;
+					while (horizscale <= maxx) horizscale *= 2;
 				}
 				// The plot area is 271 units tall, from y = -164 to 107. With a scale of 400, a
 				// value of 200 sits at -164 + 135.5 = -28.5.
@@ -265,6 +269,9 @@ public class Kedu : MonoBehaviour {
 				horizscale = 1600;
 			} else if(maxx>=160000 && maxx<320000){
 				horizscale = 3200;
+			} else {
+				horizscale = 6400;
+				while (horizscale * 100 <= maxx) horizscale *= 2;
 			}
 			float suofangweizhi = (float)271 / (float)horizscale;
 			for (int i=1; i<32; i++) {
