@@ -144,13 +144,15 @@ public class Advert : MonoBehaviour
 
     public void ShowTestView()
     {
-        // Both methods index scenes, which stays null until a preload has succeeded.
+        // Both methods index scenes, so they do nothing until a preload has succeeded.
+        if (scenes == null) return;
         TGSDK.ShowTestView(scenes[sceneIndex]);
     }
 
 
     public void CloseBanner()
     {
+        if (scenes == null) return;
         TGSDK.CloseBanner(scenes[sceneIndex]);
     }
     #endregion

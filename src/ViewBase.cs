@@ -156,12 +156,10 @@ public abstract class ViewBase : MonoBehaviour
             return;
         mIsHided = true;
 
-        // With a hide tween the method returns here, and OnPlayHideAnimEnd deactivates the object
-        // later.
-        if (PlayHideAnim())    // 如果有关闭动画，等关闭动画播放完毕才关闭界面。没有关闭动画，直接关闭
-            return;
-
-        gameObject.SetActive(false);
+        // With a hide tween OnPlayHideAnimEnd deactivates the object later; the attached view and
+        // the diamond listener go now either way.
+        if (!PlayHideAnim())    // 如果有关闭动画，等关闭动画播放完毕才关闭界面。没有关闭动画，直接关闭
+            gameObject.SetActive(false);
         HideAttachView();
         Notification.RemoveListener(NotificationType.Diamond, 0, RefreshDiamondLabel);
     }

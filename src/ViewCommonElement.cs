@@ -243,13 +243,14 @@ public class ViewCommonElement : MonoBehaviour
     }
     /// <summary>
     /// Calls action once the date is set, or offLineAction two seconds after the reconnect notice
-    /// when the reply is blank.
+    /// when the reply is blank or holds no time.
     /// </summary>
     public static IEnumerator GetTime(System.Action action, System.Action offLineAction)
     {
         WWW itemUrl = new WWW("http://www.hko.gov.hk/cgi-bin/gts/time5a.pr?a=1");
         yield return itemUrl;
-        if (itemUrl.text == "" || itemUrl.text.Trim() == "")
+        double ms = 0;
+        if (itemUrl.text == "" || itemUrl.text.Trim() == "" || itemUrl.text.Length < 2 || !double.TryParse(itemUrl.text.Substring(2), out ms))
         {
             WindLabelManager.instante.PlayText("服务器连接失败，正在重连");
             yield return new WaitForSeconds(2);
@@ -261,7 +262,7 @@ public class ViewCommonElement : MonoBehaviour
             // 1970-01-01, counted from that epoch in local time.
             string time = itemUrl.text.Substring(2);
             System.DateTime currentTime = new System.DateTime();
-            currentTime = System.TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1)).AddMilliseconds(System.Convert.ToDouble(time));
+            currentTime = System.TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1)).AddMilliseconds(ms);
             time = currentTime.ToString();
             currentData = currentTime.Year.ToString().PadLeft(4, '0') + currentTime.Month.ToString().PadLeft(2, '0') + currentTime.Day.ToString().PadLeft(2, '0');
 

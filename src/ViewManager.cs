@@ -188,13 +188,15 @@ public class ViewManager : MonoBehaviour
     public IEnumerator PreLoadView(ViewType viewType)
     {
         ViewBase view;
-        // Types already cached are skipped; Add throws if the same type gets cached while the load
-        // is pending.
+        // Types already cached are skipped, also when the type got cached while the load was
+        // pending.
         if (m_typeViewDic.TryGetValue(viewType, out view))
             yield break;
 
         yield return StartCoroutine(Singleton<ResourcesManager>.instance.AsyncLoad(GetViewResPathByViewType(viewType), (UnityEngine.Object obj) =>
         {
+            if (m_typeViewDic.ContainsKey(viewType))
+                return;
             view = Singleton<ResourcesManager>.instance.InstantiateObject(obj as GameObject).GetComponent<ViewBase>();
             view.name = obj.name;
             view.transform.SetParent(transform);
