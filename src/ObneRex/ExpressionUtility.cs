@@ -51,8 +51,7 @@ namespace ObneRex
             {
                 cCurrentVal += cBlendSpeed;
             }
-
-            if (targetVal < cCurrentVal)
+            else if (targetVal < cCurrentVal)
             {
                 cCurrentVal -= cBlendSpeed;
             }
@@ -99,7 +98,7 @@ namespace ObneRex
             // inMin and inMax must differ, or the division below is by zero. Example: 5 in 0..10
             // maps to 50 in 0..100.
             val = Mathf.Clamp(val, inMin, inMax);
-            return Mathf.Clamp(Mathf.Abs((val - inMin) * (outMax - outMin) / (inMax - inMin) + outMin), outMin, outMax);
+            return Mathf.Clamp((val - inMin) * (outMax - outMin) / (inMax - inMin) + outMin, outMin, outMax);
         }
     }
 
