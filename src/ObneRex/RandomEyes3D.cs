@@ -321,17 +321,17 @@ namespace ObneRex {
                     for (int i = blendShapeCleanup.Count - 1; i >= 0; i--) {
                         if (CustomSkinIndex == lookSkinIndex) {
                             if (i == lookUpIndex)
-                                blendShapeCleanup.RemoveAt(blendShapeCleanup[i]);
+                                blendShapeCleanup.Remove(i);
                             if (i == lookDownIndex)
-                                blendShapeCleanup.RemoveAt(blendShapeCleanup[i]);
+                                blendShapeCleanup.Remove(i);
                             if (i == lookLeftIndex)
-                                blendShapeCleanup.RemoveAt(blendShapeCleanup[i]);
+                                blendShapeCleanup.Remove(i);
                             if (i == lookRightIndex)
-                                blendShapeCleanup.RemoveAt(blendShapeCleanup[i]);
+                                blendShapeCleanup.Remove(i);
                         } 
                         if (CustomSkinIndex == blinkSkinIndex) {
                             if (i == blinkIndex)
-                                blendShapeCleanup.RemoveAt(blendShapeCleanup[i]);
+                                blendShapeCleanup.Remove(i);
                         }
                         
                     }
@@ -342,12 +342,12 @@ namespace ObneRex {
                 // and large indices.
                 if (sporeBlendShapeLipSync3D != null && sporeBlendShapeLipSync3D.skinnedMeshRenderer != null && skinnedMeshRenderer == sporeBlendShapeLipSync3D.skinnedMeshRenderer && sporeBlendShapeLipSync3D.saySmallIndex != sporeBlendShapeLipSync3D.sayMediumIndex && sporeBlendShapeLipSync3D.saySmallIndex != sporeBlendShapeLipSync3D.sayLargeIndex) {
                     for (int i = blendShapeCleanup.Count - 1; i >= 0; i--) {
-                        if (i == sporeBlendShapeLipSync3D.saySmallIndex)
-                            blendShapeCleanup.RemoveAt(blendShapeCleanup[i]);
-                        if (i == sporeBlendShapeLipSync3D.sayMediumIndex)
-                            blendShapeCleanup.RemoveAt(blendShapeCleanup[i]);
-                        if (i == sporeBlendShapeLipSync3D.sayLargeIndex)
-                            blendShapeCleanup.RemoveAt(blendShapeCleanup[i]);
+                        if (blendShapeCleanup[i] == sporeBlendShapeLipSync3D.saySmallIndex)
+                            blendShapeCleanup.RemoveAt(i);
+                        else if (blendShapeCleanup[i] == sporeBlendShapeLipSync3D.sayMediumIndex)
+                            blendShapeCleanup.RemoveAt(i);
+                        else if (blendShapeCleanup[i] == sporeBlendShapeLipSync3D.sayLargeIndex)
+                            blendShapeCleanup.RemoveAt(i);
                     }
 
                 }
@@ -438,7 +438,7 @@ namespace ObneRex {
                             blendShapesList = new List<string[]>();
                             GetBlendShapesList();
                         }
-                        if (blendShapesList != null && blendShapes.Length == 0) {
+                        if (blendShapesList != null && blendShapesList.Count == 0) {
                             blendShapesList = new List<string[]>();
                             GetBlendShapesList();
                         }
