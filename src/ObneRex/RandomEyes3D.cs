@@ -742,12 +742,13 @@ namespace ObneRex {
                 }
                 if (lookTargetTracking != null) {
                     // eyePosition must be set whenever a target is tracked. This dereferences it
-                    // without a check.
-                    lookDirection = (lookTargetTracking.transform.position - eyePosition.transform.position).normalized;
+                    // without a check. The direction is turned into this object's local space, so
+                    // x, y and z are right, up and ahead of the character however it is turned.
+                    lookDirection = Quaternion.Inverse(transform.rotation) * (lookTargetTracking.transform.position - eyePosition.transform.position).normalized;
                     Debug.DrawLine(eyePosition.transform.position, lookTargetTracking.transform.position);
                 }
                 // Branch order matters. Without affinity, trackBehind follows the target on both
-                // sides. Otherwise the world z sign of lookDirection decides, flipped by
+                // sides. Otherwise the local z sign of lookDirection decides, flipped by
                 // invertTracking. With affinity, a successful roll is needed. Everything else
                 // falls through to random or centred eyes.
                 if (lookTargetTracking != null && targetAffinity == false && trackBehind == true)
@@ -959,12 +960,12 @@ namespace ObneRex {
                     // normal branch.
                     lookAmount.lookRight = Mathf.Abs(((-100f) * (lookDir.x - 0f) / (1f - 0f) + 0f));
                     currentRightVal = ExpressionUtility.Lerp3DEyeTracking(currentRightVal, lookAmount.lookRight, blendSpeed);
-                    currentLeftVal -= blendSpeed;
+                    lookAmount.lookLeft -= blendSpeed;
                 }
                 if (lookDir.x > 0) {
                     lookAmount.lookLeft = Mathf.Abs(((-100f) * (lookDir.x - 0f) / (1f - 0f) + 0f));
                     currentLeftVal = ExpressionUtility.Lerp3DEyeTracking(currentLeftVal, lookAmount.lookLeft, blendSpeed);
-                    currentRightVal -= blendSpeed;
+                    lookAmount.lookRight -= blendSpeed;
                 }
             }
             else {
@@ -1428,8 +1429,8 @@ namespace ObneRex {
                         SetLookTargetTracking(lookTargetTracking);
                     }
                     else {
-                        // lookDirection comes from the last LateUpdate and is in world space, so
-                        // "behind" means the world z sign, not the character's facing.
+                        // lookDirection comes from the last LateUpdate and is in this object's
+                        // local space, so "behind" means behind the character's facing.
                         if ((!invertTracking && lookDirection.z > 0) || (invertTracking && lookDirection.z < 0))
                             SetLookTargetTracking(lookTargetTracking);
                         if ((!invertTracking && lookDirection.z < 0) || (invertTracking && lookDirection.z > 0))
