@@ -611,10 +611,10 @@ namespace ObneRex {
 
                         if (o.name.ToLower().Contains("eye") && !o.name.ToLower().Contains("lash")) {
                             if (leftObj == null && o.GetComponent<SkinnedMeshRenderer>() == null) {
-                                // The loose test takes the first name containing "left" or any
-                                // "l". The "l_eye" suffix test below overrides it regardless of
+                                // The loose test takes the first name containing "left" or ending
+                                // in "l". The "l_eye" suffix test below overrides it regardless of
                                 // order.
-                                if (o.name.ToLower().Contains("left") || o.name.ToLower().Contains("l")) {
+                                if (o.name.ToLower().Contains("left") || o.name.ToLower().EndsWith("l")) {
                                     leftObj = o.gameObject;
                                 }
                             }
@@ -1065,7 +1065,7 @@ namespace ObneRex {
         /// </summary>
         void Reset() {
             // Unity calls Reset in the editor when the component is added or reset.
-            if (skinnedMeshRenderers == null) {
+            if (skinnedMeshRenderers == null || skinnedMeshRenderers[0] == null) {
                 skinnedMeshRenderers = GetComponentsInChildren<SkinnedMeshRenderer>();
             }
         }
