@@ -58,7 +58,7 @@ namespace ObneRex
         void Update()
         {
             // While the timer is stopped the phase stays Close. The timer starts only once both
-            // values reach 99 in SetCloseEyes.
+            // values come within 1 of ratio_Close in SetCloseEyes.
             if (!timerStarted)
             {
                 eyeStatus = Status.Close;
@@ -109,11 +109,12 @@ namespace ObneRex
 
         private void SetCloseEyes()
         {
-            // Eases by the fraction speed each frame, then truncates toward zero.
+            // Eases by the fraction speed each frame, then truncates toward zero, so from below it
+            // stops 1 short of ratio_Close (84 for 85).
             ecEye.Def_cl = (int)Mathf.Lerp(ecEye.Def_cl, ratio_Close, speed);
             ecEyeBrow.Def_cl = (int)Mathf.Lerp(ecEyeBrow.Def_cl, ratio_Close, speed);
 
-            if (ecEye.Def_cl >= 99 && ecEyeBrow.Def_cl >= 99)
+            if (ecEye.Def_cl >= ratio_Close - 1 && ecEyeBrow.Def_cl >= ratio_Close - 1)
             {
                 timerStarted = true;
             }
