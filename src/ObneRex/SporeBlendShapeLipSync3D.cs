@@ -458,10 +458,10 @@ namespace ObneRex
         {
             ExpressionStatus expressionStatus = new ExpressionStatus()
             {
-                instance = SporeBlendShapeLipSync3D.instance,
+                instance = this,
                 talkerName = base.gameObject.name,
                 isTalking = this.isTalking,
-                clipName = this.audioSrc.clip.name
+                clipName = (this.audioSrc != null && this.audioSrc.clip != null) ? this.audioSrc.clip.name : null
             };
             if (this.broadcastReceivers.Length != 0)
             {

@@ -241,10 +241,10 @@ namespace ObneRex
         {
             ExpressionStatus expressionStatus = new ExpressionStatus()
             {
-                instance = SporeSequenceFrameLipSync2D.instance,
+                instance = this,
                 talkerName = base.gameObject.name,
                 isTalking = this.isTalking,
-                clipName = this.audioSrc.clip.name
+                clipName = (this.audioSrc != null && this.audioSrc.clip != null) ? this.audioSrc.clip.name : null
             };
             if (this.broadcastReceivers.Length != 0)
             {

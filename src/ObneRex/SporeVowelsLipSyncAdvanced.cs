@@ -30,8 +30,7 @@ namespace ObneRex
         //runtime recognizer
         public bool broadcast = false;
         /// <summary>
-        /// Set in Awake, so with several components the last one awakened wins. It is sent along in
-        /// every ExpressionStatus.
+        /// Set in Awake, so with several components the last one awakened wins.
         /// </summary>
         public static SporeVowelsLipSyncAdvanced instance = null;
         public GameObject[] broadcastReceivers;
@@ -461,16 +460,15 @@ namespace ObneRex
         }
 
         /// <summary>
-        /// Reads audioSource.clip.name, so it needs both a source and a clip at the moment talking
-        /// changes.
+        /// clipName is null when there is no source or no clip at the moment talking changes.
         /// </summary>
         private void TalkStatusChanged()
         {
             ExpressionStatus status = new ExpressionStatus();
-            status.instance = instance;
+            status.instance = this;
             status.talkerName = this.gameObject.name;
             status.isTalking = isTalking;
-            status.clipName = this.audioSource.clip.name;
+            status.clipName = (this.audioSource != null && this.audioSource.clip != null) ? this.audioSource.clip.name : null;
 
             if (broadcastReceivers.Length == 0)
             {
