@@ -129,7 +129,7 @@ namespace ObneRex
             for (int i = 0; i < currentVowels.Length; i++)
             {
                 vowelToIndexDict[currentVowels[i]] = i;
-                if (targetType == ETargetType.BlendShape || targetType == ETargetType.Live2D)
+                if (targetType == ETargetType.BlendShape)
                     propertyIndexs[i] = targetBlendShapeObject.sharedMesh.GetBlendShapeIndex(propertyNames[i]);
                 if (targetType == ETargetType.MultiBlendShape)
                 {
