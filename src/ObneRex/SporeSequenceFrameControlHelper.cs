@@ -147,10 +147,10 @@ namespace ObneRex
             {
                 if (animation2Expression != null)
                 {
-                    if (animation.playAutomatically)
+                    if (animation.playAutomatically && animation.clip != null)
                     {
                         // On the first enable this runs after Awake, so the JSON data is already
-                        // loaded. It only runs when the clip plays automatically.
+                        // loaded. It only runs when a default clip plays automatically.
                         PlayExpression(animation.clip.name);
                     }
                 }
@@ -307,7 +307,7 @@ namespace ObneRex
 				return;
 			}
 			if(Atlas!=null)
-            if(Atlas.items!=null)
+            if(Atlas.items!=null && Atlas.items.Length > 0)
             {
 				// An out-of-range atlas index uses the nearest item; for example, 5 with three
 				// items uses item 2.
@@ -342,8 +342,10 @@ namespace ObneRex
         private ExpressionsData m_CurrentData;
         public void PlayExpression(string animName,bool IsLoop = false)
         {
-			// Loop mode comes from the clip's wrap mode and replaces the IsLoop argument.
-			IsLoop = GetAnimationState(animName).wrapMode == WrapMode.Loop;
+			// Loop mode comes from the clip's wrap mode and replaces the IsLoop argument, which is
+			// kept when no animation state has that name.
+			AnimationState state = GetAnimationState(animName);
+			IsLoop = state != null ? state.wrapMode == WrapMode.Loop : IsLoop;
             m_CurrentData = null;
             if (animation2Expression == null)
             {
