@@ -28,9 +28,10 @@ public class CameraLerpChange : MonoBehaviour
         if (!stop)
         {
             // The check uses all three targets, so ChangeFinish fires only once position, angle
-            // and zoom depth have each settled.
+            // and zoom depth have each settled. The angle is compared as rotations, so a target
+            // of -170 matches the 190 that the engine reads back.
             if (Vector3.Distance(transform.localPosition, pointPosition) < 0.01f
-                && Vector3.Angle(transform.localEulerAngles, pointeulerAngles) < 0.1f
+                && Quaternion.Angle(transform.localRotation, Quaternion.Euler(pointeulerAngles)) < 0.1f
                 && Vector3.Distance(transform.GetChild(0).localPosition, new Vector3(0, 0, cameraZ)) < 0.01f)
             {
                 stop = true;

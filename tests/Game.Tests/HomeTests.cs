@@ -11,9 +11,6 @@ public class HomeTests
     const string TouchBody = "touch 820 362";
     const string TouchBeside = "touch 200 900";
 
-    static string Line(string screen, string start) =>
-        screen.Split('\n').FirstOrDefault(l => l.StartsWith(start)) ?? "";
-
     // The step is the only one of its row shown yellow.
     static bool Marked(string screen, string row, int step) =>
         screen.Contains("SetView/" + row + "/Toggle" + step + "/Yellow sprite")
@@ -29,7 +26,7 @@ public class HomeTests
         Assert.Contains("view: MainView", screen);
         Assert.Contains("sound: FrontBgm", screen);
         Assert.Contains("state " + ConfigDataCoach.id_Dic[1].standClipName + " ", screen);
-        Assert.Contains("euler (5.00, 190.00, 0.00)", Line(screen, "camera:"));
+        Assert.InRange(Yaw, 189.5f, 190.5f); // the move ends within its tolerance of -170 (read back as 190)
 
         p.Run(TouchBody);
         Assert.Contains("sound: BodyTouch volume 1.00", p.Run("screen"));
@@ -176,6 +173,21 @@ public class HomeTests
         p.Run("wait 2");
         Assert.InRange(Yaw, 179.5f, 180.5f);
         Assert.Equal("", p.Run("drag RotatColliderCamera 90 0"));
+    }
+
+    // MainView's pose has a negative yaw (-170), which the rig reads back as 190: its move still ends.
+    [Fact]
+    public void TheHomeCameraMoveEndsWithChangeFinish()
+    {
+        var p = Session.Home();
+        p.Run("click SetBtn");
+        bool finished = false;
+        Notification.Callback onFinish = () => finished = true;
+        Notification.AddListener(NotificationType.Camera, (int)CameraEvent.ChangeFinish, onFinish);
+        p.Run("click ReturnBtn");
+        p.Run("wait 2");
+        Notification.RemoveListener(NotificationType.Camera, (int)CameraEvent.ChangeFinish, onFinish);
+        Assert.True(finished);
     }
 
     [Fact]
