@@ -206,7 +206,7 @@ public class ChangeClothesGenerate : MonoBehaviour
             {
                 // A word that does not parse is stored as 0 and not dropped, which keeps the count
                 // in line with the other lists.
-                float.TryParse(words[i], out float value);
+                float.TryParse(words[i], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float value);
                 list.Add(value);
             }
         }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using LitJson;
 using UnityEngine;
 
@@ -156,12 +157,12 @@ public class ConfigDataBase {
         // Requires exactly six fields: position x,y,z and then rotation x,y,z.
         if (strArry != null && strArry.Length == 6 )
         {
-            res &= float.TryParse(strArry[0], out pd.px);
-            res &= float.TryParse(strArry[1], out pd.py);
-            res &= float.TryParse(strArry[2], out pd.pz);
-            res &= float.TryParse(strArry[3], out pd.rx);
-            res &= float.TryParse(strArry[4], out pd.ry);
-            res &= float.TryParse(strArry[5], out pd.rz);
+            res &= float.TryParse(strArry[0], NumberStyles.Float, CultureInfo.InvariantCulture, out pd.px);
+            res &= float.TryParse(strArry[1], NumberStyles.Float, CultureInfo.InvariantCulture, out pd.py);
+            res &= float.TryParse(strArry[2], NumberStyles.Float, CultureInfo.InvariantCulture, out pd.pz);
+            res &= float.TryParse(strArry[3], NumberStyles.Float, CultureInfo.InvariantCulture, out pd.rx);
+            res &= float.TryParse(strArry[4], NumberStyles.Float, CultureInfo.InvariantCulture, out pd.ry);
+            res &= float.TryParse(strArry[5], NumberStyles.Float, CultureInfo.InvariantCulture, out pd.rz);
         }
         else
         {
@@ -178,13 +179,13 @@ public class ConfigDataBase {
         // Requires exactly seven fields: position, angles and a final cz value.
         if (strArry != null && strArry.Length == 7)
         {
-            res &= float.TryParse(strArry[0], out cfd.px);
-            res &= float.TryParse(strArry[1], out cfd.py);
-            res &= float.TryParse(strArry[2], out cfd.pz);
-            res &= float.TryParse(strArry[3], out cfd.ax);
-            res &= float.TryParse(strArry[4], out cfd.ay);
-            res &= float.TryParse(strArry[5], out cfd.az);
-            res &= float.TryParse(strArry[6], out cfd.cz);
+            res &= float.TryParse(strArry[0], NumberStyles.Float, CultureInfo.InvariantCulture, out cfd.px);
+            res &= float.TryParse(strArry[1], NumberStyles.Float, CultureInfo.InvariantCulture, out cfd.py);
+            res &= float.TryParse(strArry[2], NumberStyles.Float, CultureInfo.InvariantCulture, out cfd.pz);
+            res &= float.TryParse(strArry[3], NumberStyles.Float, CultureInfo.InvariantCulture, out cfd.ax);
+            res &= float.TryParse(strArry[4], NumberStyles.Float, CultureInfo.InvariantCulture, out cfd.ay);
+            res &= float.TryParse(strArry[5], NumberStyles.Float, CultureInfo.InvariantCulture, out cfd.az);
+            res &= float.TryParse(strArry[6], NumberStyles.Float, CultureInfo.InvariantCulture, out cfd.cz);
         }
         else
         {

@@ -66,6 +66,18 @@ public class ConfigTests
         Assert.Contains("(strArry.Length != 6) 1,2,3,4,5", log);
     }
 
+    // A device set to a comma decimal separator still reads the tables' dot decimals.
+    [Fact]
+    public void DotDecimalsLoadUnderACommaCulture()
+    {
+        var culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        try { ConfigManager.instance.Init(); } finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+        ConfigDataSport sport = ConfigDataSport.id_Dic[1];
+        Assert.Equal((1f, 1.2f, 0.5f, -2.5f), (sport.cameraData[1].px, sport.cameraData[1].py, sport.cameraData[1].pz, sport.cameraData[1].cz));
+        Assert.Equal((0.05f, 0.02f, 90f), (sport.phoneData.px, sport.phoneData.pz, sport.phoneData.ry));
+    }
+
     [Fact]
     public void ADuplicateIdIsLoggedAndTheFirstRowKept()
     {
