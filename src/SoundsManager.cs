@@ -232,10 +232,9 @@ public class SoundsManager : MonoBehaviour
 
     public void PlayMusic(string soundsName)
     {
-        // If the requested track is already loaded, the call is ignored, so it does not restart.
-        // This check runs even when the track has stopped, so stopped music with the same name is
-        // not played again.
-        if (musicSource.clip != null && musicSource.clip.name == soundsName)
+        // If the requested track is already playing, the call is ignored, so it does not restart.
+        // Stopped music with the same name is played again.
+        if (musicSource.clip != null && musicSource.clip.name == soundsName && musicSource.isPlaying)
         {
             return;
         }

@@ -214,4 +214,15 @@ public class HomeTests
         Assert.Contains("sound: SportMusic volume 0.20", screen);
         Assert.DoesNotContain("FrontBgm", screen);
     }
+
+    // StopMusic stops the track; the next view's request for the same name plays it again.
+    [Fact]
+    public void StoppedMusicPlaysAgainWhenTheSameTrackIsAsked()
+    {
+        var p = Session.Home();
+        Notification.Push(NotificationType.Sounds, SoundsEvent.StopMusic);
+        Assert.DoesNotContain("FrontBgm", p.Run("screen"));
+        p.Run("click SetBtn");
+        Assert.Contains("sound: FrontBgm volume 0.20", p.Run("screen"));
+    }
 }
