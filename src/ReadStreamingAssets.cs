@@ -9,10 +9,12 @@ using System.IO;
 /// </summary>
 public class ReadStreamingAssets : MonoBehaviour
 {
-    private string path_front = Application.streamingAssetsPath + "/";
+    private string path_front;
 
     void Awake()
     {
+        // The engine refuses the path query in a field initializer (the constructor), so it is read here.
+        path_front = Application.streamingAssetsPath + "/";
         // Every file named here must exist in streaming assets; the list is the only record of
         // which presets are copied.
         List<string> fileNameList = new List<string>();
@@ -44,7 +46,7 @@ public class ReadStreamingAssets : MonoBehaviour
 
     /// <summary>
     /// Files are read one after another. The notification is sent only after the last file has been
-    /// saved.
+    /// read, also when a read failed: FirstView waits for it, and a failed file keeps its earlier copy.
     /// </summary>
     IEnumerator ReadData(List<string> fileNameList)
     {
@@ -64,8 +66,11 @@ public class ReadStreamingAssets : MonoBehaviour
             string textString = www.text;
 
             // An existing file with the same name in persistent storage is overwritten every time
-            // the app starts.
-            SaveJson(textString, fileNameList[i]);
+            // the app starts, unless the request failed: then the earlier copy stays.
+            if (string.IsNullOrEmpty(www.error))
+            {
+                SaveJson(textString, fileNameList[i]);
+            }
 
             yield return new WaitForEndOfFrame();
         }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's WWW: http(s) through HttpClient (proxy from $http_proxy at request time), file:// or a plain path read from disk; done at construction.
+// Stand-in for Unity's WWW: http(s) through HttpClient (proxy from $http_proxy at request time), file:// or a plain path read from disk; done at construction; error names a failed request or read.
 using System;
 using System.IO;
 using System.Net;
@@ -11,6 +11,7 @@ namespace UnityEngine
         readonly byte[] data;
 
         public bool isDone => true;
+        public string error { get; } // null when the request or read succeeded
         public string text => data == null ? "" : TextAsset.Decode(data);
 
         public WWW(string url)
@@ -23,9 +24,10 @@ namespace UnityEngine
                 {
                     string path = url.StartsWith("file://", StringComparison.OrdinalIgnoreCase) ? Uri.UnescapeDataString(url.Substring(7)) : url;
                     if (File.Exists(path)) data = File.ReadAllBytes(path);
+                    else error = "Couldn't open file " + path;
                 }
             }
-            catch (Exception) { data = null; } // a failed request or read leaves the text empty
+            catch (Exception ex) { data = null; error = ex.Message; } // a failed request or read leaves the text empty
         }
 
         static byte[] Fetch(string url)

@@ -61,6 +61,26 @@ public class BootTests
         Assert.True(Camera.main.GetComponent<GyroController>().enabled);
     }
 
+    // A shipped file that cannot be read leaves the copy from an earlier start as it was, and the start goes on.
+    [Fact]
+    public void AFileThatFailsToCopyKeepsItsEarlierCopy()
+    {
+        Player p = Session.Start();
+        p.Run("wait 3");
+        p.Run("quit");
+        string kept = File.ReadAllText(Path.Combine(DataDir, "hiduki.json"));
+        string shipped = Path.Combine(Application.streamingAssetsPath, "hiduki.json");
+        File.Move(shipped, shipped + ".away");
+        try
+        {
+            p = Session.Start(dataDir: DataDir);
+            p.Run("wait 3");
+            Assert.Contains("TitleLabel label \"用户须知\"", p.Run("screen"));
+            Assert.Equal(kept, File.ReadAllText(Path.Combine(DataDir, "hiduki.json")));
+        }
+        finally { File.Move(shipped + ".away", shipped); }
+    }
+
     [Fact]
     public void RefusingTheDisclaimerEndsTheProgram()
     {
