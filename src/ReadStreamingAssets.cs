@@ -71,6 +71,7 @@ public class ReadStreamingAssets : MonoBehaviour
             {
                 SaveJson(textString, fileNameList[i]);
             }
+            www.Dispose();
 
             yield return new WaitForEndOfFrame();
         }

@@ -6,7 +6,7 @@ using System.Net.Http;
 
 namespace UnityEngine
 {
-    public class WWW
+    public class WWW : IDisposable
     {
         readonly byte[] data;
 
@@ -40,5 +40,7 @@ namespace UnityEngine
             using var response = client.GetAsync(url).GetAwaiter().GetResult();
             return response.Content.ReadAsByteArrayAsync().GetAwaiter().GetResult();
         }
+
+        public void Dispose() { } // holds no native resources here
     }
 }
