@@ -121,8 +121,10 @@ namespace SporeImageEffects
       }
       if (m_GlowTexture)
       {
+        // The texture belongs to the temporary pool: it goes back there, not destroyed, and
+        // OnPreRender takes a new one after the next enable.
         RenderTexture.ReleaseTemporary(m_GlowTexture);
-        DestroyImmediate(m_GlowTexture);
+        m_GlowTexture = null;
       }
     }
 

@@ -389,8 +389,8 @@ namespace SporeImageEffects
                 SetupGlowCamera();
                 GlowCamera.RenderWithShader(maskShader, "");
 
-                // guassType is only updated here. If Distortion is off, it keeps its last value
-                // and the Low/High setting no longer switches the Gauss shader.
+                // OnRenderImage sets guassType from the Low/High setting again before it reads it,
+                // so the Gauss shader follows the setting with Distortion off too.
                 if (resolution == Resolution.Low)
                 {
                     guassType = GuassType.GuassFilterLQ;
@@ -456,6 +456,7 @@ namespace SporeImageEffects
 
             if (blurType == BlurType.GuassFilter)
             {
+                guassType = resolution == Resolution.Low ? GuassType.GuassFilterLQ : GuassType.GuassFilterMQ;
                 switch (guassType)
                 {
                     case GuassType.GuassFilterLQ:
