@@ -92,8 +92,8 @@ public class Fps : MonoBehaviour {
             isNetWorkLose = true;
         }else{
             //网络连通的情况下
-            //前提是网络刚刚连接通或者是ping已经存在且完成了ping的名称
-            if (isNetWorkLose == true || ping != null && ping.isDone)
+            //前提是ping已经存在，且网络刚刚连接通或者ping已经完成
+            if (ping != null && (isNetWorkLose == true || ping.isDone))
             {
                 isNetWorkLose = false;
                 sb.Remove(0, sb.Length);

@@ -110,7 +110,7 @@ public class Notification
 				{
 					if( d == listenerBeingAdded)
 					{
-						Debug.LogError(string.Format("Notification之前的已经有完全相同监听者，监听者【{0}：{1}】【{2}：{3}】",eventType,eventTypeEx,existingDelegate.Target.ToString(),existingDelegate.Method.Name));
+						Debug.LogError(string.Format("Notification之前的已经有完全相同监听者，监听者【{0}：{1}】【{2}：{3}】",eventType,eventTypeEx,existingDelegate.Target,existingDelegate.Method.Name));
 						return false;
 					}
 				}
@@ -120,7 +120,7 @@ public class Notification
 			if( existingDelegate.GetType() != listenerBeingAdded.GetType())
 			{
 				Debug.LogError(string.Format("Notification之前的已经有监听者，且与现在的参数不一致【{0}{1}】 之前监听者为【{2}{3}】新增加的监听者【{4}{5}】",
-				                             eventType,eventTypeEx,existingDelegate.Target.ToString(),existingDelegate.Method.Name,listenerBeingAdded.Target.ToString(),listenerBeingAdded.Method.Name));
+				                             eventType,eventTypeEx,existingDelegate.Target,existingDelegate.Method.Name,listenerBeingAdded.Target,listenerBeingAdded.Method.Name));
 				return false;
 			}
 		}
