@@ -252,6 +252,7 @@ public class ViewCommonElement : MonoBehaviour
         double ms = 0;
         if (itemUrl.text == "" || itemUrl.text.Trim() == "" || itemUrl.text.Length < 2 || !double.TryParse(itemUrl.text.Substring(2), out ms))
         {
+            itemUrl.Dispose();
             WindLabelManager.instante.PlayText("服务器连接失败，正在重连");
             yield return new WaitForSeconds(2);
             offLineAction();
@@ -261,6 +262,7 @@ public class ViewCommonElement : MonoBehaviour
             // Drops the first two characters of the reply and reads the rest as milliseconds since
             // 1970-01-01, counted from that epoch in local time.
             string time = itemUrl.text.Substring(2);
+            itemUrl.Dispose();
             System.DateTime currentTime = new System.DateTime();
             currentTime = System.TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1)).AddMilliseconds(ms);
             time = currentTime.ToString();
