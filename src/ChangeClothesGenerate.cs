@@ -74,11 +74,11 @@ public class ChangeClothesGenerate : MonoBehaviour
         CharacterElements = new List<GameObject>();
         for (int i = 0; i < clothesElementStringList.Count; i++)
         {
-            CharacterElements.Add(Resources.Load<GameObject>("Prefabs/Element/" + clothesElementStringList[i]) as GameObject);
+            CharacterElements.Add(Resources.Load<GameObject>("Prefabs/Element/" + clothesElementStringList[i]));
         }
-        hair_f = Resources.Load<GameObject>("Prefabs/Element/" + jsondata.frontHair) as GameObject;
-        hair_b = Resources.Load<GameObject>("Prefabs/Element/" + jsondata.backHair) as GameObject;
-        eyeMaterial = Resources.Load<Material>("Material/" + jsondata.eyeMaterial) as Material;
+        hair_f = Resources.Load<GameObject>("Prefabs/Element/" + jsondata.frontHair);
+        hair_b = Resources.Load<GameObject>("Prefabs/Element/" + jsondata.backHair);
+        eyeMaterial = Resources.Load<Material>("Material/" + jsondata.eyeMaterial);
         dressJoint = jsondata.dressJoint; //为了兼容之前的衣服json
         // Older files have no accessory fields; clearing every list keeps the parallel accessory
         // lists the same length.
@@ -101,7 +101,7 @@ public class ChangeClothesGenerate : MonoBehaviour
             acsList = new List<GameObject>();
             for (int i = 0; i < acsStringList.Count; i++)
             {
-                acsList.Add(Resources.Load<GameObject>("Prefabs/Element/" + acsStringList[i]) as GameObject);
+                acsList.Add(Resources.Load<GameObject>("Prefabs/Element/" + acsStringList[i]));
             }
         }
     }
