@@ -34,13 +34,13 @@ public sealed class ConfigManager
     void LoadConfig()
     {
         Dictionary<ConfigTypeEnum,System.Type> configList = ConfigDataBase.ConfigFileList;
-        foreach ( System.Collections.Generic.KeyValuePair<ConfigTypeEnum,System.Type> v in configList)
+        foreach ( System.Collections.Generic.KeyValuePair<ConfigTypeEnum,System.Type> config in configList)
         {
             // Each table is read from a Resources path "Config/" plus the enum name, so a key
             // named X loads Config/X.
-            string path = string.Concat("Config/", v.Key.ToString());
+            string path = string.Concat("Config/", config.Key.ToString());
             Object obj = ResourcesManager.instance.Load( path );
-            Parse( v.Key,obj,v.Value);
+            Parse( config.Key,obj,config.Value);
             // The text asset is released as soon as its rows have been parsed.
             Resources.UnloadAsset( obj);
         }
@@ -58,11 +58,11 @@ public sealed class ConfigManager
         // The file must hold a JSON array; each element becomes one instance of the table's type,
         // built through its parameterless constructor.
         JsonData jsonData = JsonMapper.ToObject( (asset as TextAsset).text.Trim() );
-        int num = jsonData.Count;
-        for (int i = 0; i < num; i++)
+        int count = jsonData.Count;
+        for (int i = 0; i < count; i++)
         {
-            JsonData itemDate = jsonData[i];
-            if (itemDate == null)
+            JsonData itemData = jsonData[i];
+            if (itemData == null)
             {
                 continue;
             }
@@ -70,7 +70,7 @@ public sealed class ConfigManager
             // A row that throws is logged, and the loop goes on with the next row.
             try
             {
-                bool bSuccess = configData.Parse( itemDate);
+                bool bSuccess = configData.Parse( itemData);
                 if (!bSuccess)
                 {
                     Debug.LogError( "::Config:Parse() PreseError: Type =" + type );
@@ -82,10 +82,6 @@ public sealed class ConfigManager
                 Debug.LogException( e );
                 Debug.LogError( string.Format("type = {0}",type ));
             }
-
-            var id = configData.id;
-
-
         }
     }
 
