@@ -55,8 +55,8 @@ public class CharacterMessage : MonoBehaviour
         // only the last loaded or default values.
         InstantToData();
         // The second argument turns on pretty printing, so the file is indented and readable.
-        string outline = JsonUtility.ToJson(jsondata, true);
-        File.WriteAllText(JsonPath(), outline);
+        string json = JsonUtility.ToJson(jsondata, true);
+        File.WriteAllText(JsonPath(), json);
         Debug.Log("保存成功");
     }
 
@@ -132,11 +132,11 @@ public class CharacterMessage : MonoBehaviour
     {
         // The reverse of DataToInstant. The editor's public fields are read and written into the
         // data objects under the same names, so the JSON keys are the shared field names.
-        FieldInfo[] bodyDataFields = typeof(ModifyBody).GetFields();
+        FieldInfo[] modifyBodyFields = typeof(ModifyBody).GetFields();
         FieldInfo[] targetFields = typeof(BodyData).GetFields();
 
 
-        foreach (FieldInfo sourceField in bodyDataFields)
+        foreach (FieldInfo sourceField in modifyBodyFields)
         {
             object value = sourceField.GetValue(modifyBodyInstance);
             foreach (FieldInfo targetField in targetFields)
@@ -150,9 +150,9 @@ public class CharacterMessage : MonoBehaviour
 
         // Copies head editor fields into headData by name. An editor field with no HeadData
         // counterpart is never saved.
-        FieldInfo[] headDataFields = typeof(ModifyHead).GetFields();
+        FieldInfo[] modifyHeadFields = typeof(ModifyHead).GetFields();
         targetFields = typeof(HeadData).GetFields();
-        foreach (FieldInfo sourceField in headDataFields)
+        foreach (FieldInfo sourceField in modifyHeadFields)
         {
             object value = sourceField.GetValue(modifyHeadInstance);
             foreach (FieldInfo targetField in targetFields)
