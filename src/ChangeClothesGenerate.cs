@@ -67,8 +67,8 @@ public class ChangeClothesGenerate : MonoBehaviour
             return;
         }
 
-        var jsonData = File.ReadAllText(JsonPath());
-        jsondata = JsonUtility.FromJson<ClothesJsonData>(jsonData);
+        var json = File.ReadAllText(JsonPath());
+        jsondata = JsonUtility.FromJson<ClothesJsonData>(json);
         // A missing elementList gives a null list and the Count loop below throws.
         TryParseStringList(jsondata.elementList, out clothesElementStringList);
         CharacterElements = new List<GameObject>();
@@ -159,8 +159,8 @@ public class ChangeClothesGenerate : MonoBehaviour
 
 
 
-        string jsonData = JsonUtility.ToJson(jsondata, true);
-        File.WriteAllText(JsonPath(), jsonData);
+        string json = JsonUtility.ToJson(jsondata, true);
+        File.WriteAllText(JsonPath(), json);
         Debug.Log("服装信息保存成功");
     }
 

@@ -83,10 +83,10 @@ public class JsonTest : MonoBehaviour
             return;
         }
 
-        string str = File.ReadAllText(JsonPath());
+        string json = File.ReadAllText(JsonPath());
         // JsonUtility needs JsonTestData and its nested types to be serializable with public or
         // serialized fields; anything else is silently dropped.
-        JsonTestData = JsonUtility.FromJson<JsonTestData>(str);
+        JsonTestData = JsonUtility.FromJson<JsonTestData>(json);
 
 
         Debug.Log("玩家数量:" + JsonTestData.lsPlayerMessage.Count);
