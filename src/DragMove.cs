@@ -37,8 +37,8 @@ public class DragMove : MonoBehaviour {
 
 			newPosition.Scale(scale);
 			// Translate works in local space by default, so the world offset is converted first.
-			var _tempV3 = MoveT.worldToLocalMatrix.MultiplyVector(newPosition);
-			MoveT.Translate(_tempV3);
+			var localOffset = MoveT.worldToLocalMatrix.MultiplyVector(newPosition);
+			MoveT.Translate(localOffset);
         }
         else
         {

@@ -37,8 +37,8 @@ public class ModifyBase : MonoBehaviour
     {
         // GetComponentsInChildren includes the parent's own Transform and, by default, skips
         // inactive children.
-        var ts = parent.transform.GetComponentsInChildren<Transform>();
-        foreach (var item in ts)
+        var transforms = parent.transform.GetComponentsInChildren<Transform>();
+        foreach (var item in transforms)
         {
             // The first Transform whose name matches is returned, so a duplicate bone name further
             // down the hierarchy is never reached.
@@ -75,36 +75,36 @@ public class ModifyBase : MonoBehaviour
     {
         // The bone name must be a key from modifyBodyBonesKeys, or the indexer throws
         // KeyNotFoundException. The same applies to every Change* method.
-        Transform h = modifyBodyBones[boneName];
+        Transform bone = modifyBodyBones[boneName];
         // Only the X component is replaced and Y and Z are kept. This lets separate sliders own
         // separate axes of one bone without overwriting each other.
-        h.localScale = new Vector3(min + (max - min) * (float)barValue / 100, h.localScale.y, h.localScale.z);
+        bone.localScale = new Vector3(min + (max - min) * (float)barValue / 100, bone.localScale.y, bone.localScale.z);
     }
     protected virtual void ChangeBonesScaleY(int barValue, string boneName, float min, float max)
     {
-        Transform h = modifyBodyBones[boneName];
-        h.localScale = new Vector3(h.localScale.x, min + (max - min) * (float)barValue / 100, h.localScale.z);
+        Transform bone = modifyBodyBones[boneName];
+        bone.localScale = new Vector3(bone.localScale.x, min + (max - min) * (float)barValue / 100, bone.localScale.z);
     }
     protected virtual void ChangeBonesScaleZ(int barValue, string boneName, float min, float max)
     {
-        Transform h = modifyBodyBones[boneName];
-        h.localScale = new Vector3(h.localScale.x, h.localScale.y, min + (max - min) * (float)barValue / 100);
+        Transform bone = modifyBodyBones[boneName];
+        bone.localScale = new Vector3(bone.localScale.x, bone.localScale.y, min + (max - min) * (float)barValue / 100);
     }
 
     protected virtual void ChangeBonesPositionX(int barValue, string boneName, float min, float max)
     {
-        Transform h = modifyBodyBones[boneName];
-        h.localPosition = new Vector3(min + (max - min) * (float)barValue / 100, h.localPosition.y, h.localPosition.z);
+        Transform bone = modifyBodyBones[boneName];
+        bone.localPosition = new Vector3(min + (max - min) * (float)barValue / 100, bone.localPosition.y, bone.localPosition.z);
     }
     protected virtual void ChangeBonesPositionY(int barValue, string boneName, float min, float max)
     {
-        Transform h = modifyBodyBones[boneName];
-        h.localPosition = new Vector3(h.localPosition.x, min + (max - min) * (float)barValue / 100, h.localPosition.z);
+        Transform bone = modifyBodyBones[boneName];
+        bone.localPosition = new Vector3(bone.localPosition.x, min + (max - min) * (float)barValue / 100, bone.localPosition.z);
     }
     protected virtual void ChangeBonesPositionZ(int barValue, string boneName, float min, float max)
     {
-        Transform h = modifyBodyBones[boneName];
-        h.localPosition = new Vector3(h.localPosition.x, h.localPosition.y, min + (max - min) * (float)barValue / 100);
+        Transform bone = modifyBodyBones[boneName];
+        bone.localPosition = new Vector3(bone.localPosition.x, bone.localPosition.y, min + (max - min) * (float)barValue / 100);
     }
 
     /// <summary>
@@ -113,17 +113,17 @@ public class ModifyBase : MonoBehaviour
     /// </summary>
     protected virtual void ChangeBonesEulerAnglesX(int barValue, string boneName, float min, float max)
     {
-        Transform h = modifyBodyBones[boneName];
-        h.localEulerAngles = new Vector3(min + (max - min) * (float)barValue / 100, h.localEulerAngles.y, h.localEulerAngles.z);
+        Transform bone = modifyBodyBones[boneName];
+        bone.localEulerAngles = new Vector3(min + (max - min) * (float)barValue / 100, bone.localEulerAngles.y, bone.localEulerAngles.z);
     }
     protected virtual void ChangeBonesEulerAnglesY(int barValue, string boneName, float min, float max)
     {
-        Transform h = modifyBodyBones[boneName];
-        h.localEulerAngles = new Vector3(h.localEulerAngles.x, min + (max - min) * (float)barValue / 100, h.localEulerAngles.z);
+        Transform bone = modifyBodyBones[boneName];
+        bone.localEulerAngles = new Vector3(bone.localEulerAngles.x, min + (max - min) * (float)barValue / 100, bone.localEulerAngles.z);
     }
     protected virtual void ChangeBonesEulerAnglesZ(int barValue, string boneName, float min, float max)
     {
-        Transform h = modifyBodyBones[boneName];
-        h.localEulerAngles = new Vector3(h.localEulerAngles.x, h.localEulerAngles.y, min + (max - min) * (float)barValue / 100);
+        Transform bone = modifyBodyBones[boneName];
+        bone.localEulerAngles = new Vector3(bone.localEulerAngles.x, bone.localEulerAngles.y, min + (max - min) * (float)barValue / 100);
     }
 }
