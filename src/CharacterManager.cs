@@ -95,14 +95,14 @@ public class CharacterManager : MonoBehaviour
         phone.transform.localEulerAngles = new Vector3(ConfigDataSport.id_Dic[sportId].phoneData.rx, ConfigDataSport.id_Dic[sportId].phoneData.ry, ConfigDataSport.id_Dic[sportId].phoneData.rz);
         phone.transform.localScale = new Vector3(1f, 1f, 1f);
     }
-    private void PlayAnimation(string clip, float forceY, float m_Radius)
+    private void PlayAnimation(string clip, float forceY, float radius)
     {
         // Force and radius are changed while disabled, and particles are rebuilt so the skirt
         // chain takes on the new values.
         DynamicBone db1 = cf_j_root.GetComponents<DynamicBone>()[0];
         db1.enabled = false;
         db1.m_Force.y = forceY;
-        db1.m_Radius = m_Radius;
+        db1.m_Radius = radius;
         db1.SetupParticles();
         db1.enabled = true;
 

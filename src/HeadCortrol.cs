@@ -75,7 +75,7 @@ public class HeadCortrol : MonoBehaviour
     /// <summary>
     /// 滑动插值看向相机
     /// </summary>
-    void LerpLookByLimit(Transform goTransform, int leftRightLimit, int upLimit, int dowmLimt, bool enabled)
+    void LerpLookByLimit(Transform goTransform, int leftRightLimit, int upLimit, int dowmLimt, bool lookEnabled)
     {
         // Both rotations are saved first because LookAt overwrites the transform; the checks below
         // read the look-at angles, then the saved pose is restored and blended.
@@ -91,7 +91,7 @@ public class HeadCortrol : MonoBehaviour
             (goTransform.localEulerAngles.x < 360 - upLimit && goTransform.localEulerAngles.x > 180)||
             (goTransform.localEulerAngles.x > dowmLimt && goTransform.localEulerAngles.x < 180) ||
             (goTransform.localEulerAngles.z > headZLimit && goTransform.localEulerAngles.z < 360 - headZLimit)||
-            enabled == false)
+            lookEnabled == false)
         {
             goTransform.localRotation = lastLocalRotation;
             // Moves back toward identity, the bone's rest pose, at a rate tied to frame time; at
@@ -109,7 +109,7 @@ public class HeadCortrol : MonoBehaviour
     /// <summary>
     /// 滑动插值看向相机
     /// </summary>
-    void LerpLookByLimitNoSpring(Transform goTransform, int leftRightLimit, int upLimit, int dowmLimt, bool enabled)
+    void LerpLookByLimitNoSpring(Transform goTransform, int leftRightLimit, int upLimit, int dowmLimt, bool lookEnabled)
     {
         Quaternion lastRotation = goTransform.rotation;
         Quaternion lastLocalRotation = goTransform.localRotation;
@@ -117,7 +117,7 @@ public class HeadCortrol : MonoBehaviour
         goTransform.LookAt(Camera.main.transform.position);
         Quaternion newRotation = goTransform.rotation;
 
-        if (!enabled)
+        if (!lookEnabled)
         {
             goTransform.localRotation = lastLocalRotation;
             // A fixed factor of 0.05 is used here, so the speed depends on the frame rate.
