@@ -304,7 +304,7 @@ public class ExpressionControlMouth: ExpressionControlBase
     private int lastTabe_op = 0;
     #endregion
     /// <summary>
-    /// The key list must be set before base.Start runs, since the base class presumably resolves
+    /// The key list must be set before base.Start runs, since the base class resolves
     /// renderers from these names there.
     /// </summary>
     protected override void Start()
