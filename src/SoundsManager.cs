@@ -202,19 +202,19 @@ public class SoundsManager : MonoBehaviour
     {
         // The input is scaled before clamping to [0,1]. An input of 1.0 gives music 0.2, sound 0.4
         // and voice 1.0. Inputs above 5 for music, or above 2.5 for sound, hit the cap of 1.
-        musicVolume = Mathf.Clamp(volume * 0.2f, 0.0f, 1.0f);
+        musicVolume = Mathf.Clamp(volume * GlobalDefine.kMusicVolumeCoefficient, 0.0f, 1.0f);
         musicSource.volume = musicVolume;
     }
     void OnSetCvVolume(float volume)
     {
-        cvVolume = Mathf.Clamp(volume * 1.0f, 0.0f, 1.0f);
+        cvVolume = Mathf.Clamp(volume * GlobalDefine.kCvVolumeCoefficient, 0.0f, 1.0f);
         cvSource.volume = cvVolume;
     }
     void OnSetSoundVolume(float volume)
     {
         // Only playing holders are updated here. Idle holders get the current volume in PlaySounds
         // when they are reused.
-        soundVolume = Mathf.Clamp(volume * 0.4f, 0.0f, 1.0f); 
+        soundVolume = Mathf.Clamp(volume * GlobalDefine.kSoundVolumeCoefficient, 0.0f, 1.0f); 
         foreach (var holderList in m_playingAudioSourceDic.Values)
         {
             foreach (var holder in holderList)
