@@ -113,7 +113,7 @@ namespace SporeImageEffects
         /// Holds one blurred texture per pyramid level, for four levels. Entries are filled and
         /// released within a single OnRenderImage call, so they are null between frames.
         /// </summary>
-        private RenderTexture[] RenderTextureList = new RenderTexture[4];
+        private RenderTexture[] RenderTextureList = new RenderTexture[k_MaxPyramidBlurLevel];
 
         private Camera m_GlowCamera;
         private GameObject m_GlowCameraObject;
@@ -426,7 +426,7 @@ namespace SporeImageEffects
             // and a 16:9 source, h=455.
             var h = (int)(w / srcRatio);
             var blurSize = StandardBlurSize * shrinkFactor;
-            var blurLevel = 4;
+            var blurLevel = k_MaxPyramidBlurLevel;
 
             if (blurType == BlurType.GuassFilter)
             {
@@ -485,8 +485,8 @@ namespace SporeImageEffects
             for (int rtLevel = 0; rtLevel < blurLevel; rtLevel++)
             {
                 int pow = (int)Mathf.Pow(2, rtLevel);
-                int rt16W = (int)(w / pow);
-                int rt16H = (int)(w / pow);
+                int rt16W = w / pow;
+                int rt16H = w / pow;
                 if (null == rtDownSample16)
                 {
                     RenderTexture rtDownSample = RenderTexture.GetTemporary(rt16W, rt16H, 0,
