@@ -98,9 +98,9 @@ namespace SporeImageEffects
                 // The curve maps the 0 to 0.8 factor to a scale. The texel step is divided by it,
                 // so a curve value of 0 makes the step infinite.
                 float blurScale = BackgroundBlurCurve.Evaluate(BackgroundBlurFactor);
-                float _t = Time.time * BokehRotateSpeed;
-                float _width = (float)source.width / (float)source.height;
-                float _targetWidth = ReferencedBufferHeight * _width;
+                float _angle = Time.time * BokehRotateSpeed;
+                float _aspect = (float)source.width / (float)source.height;
+                float _targetWidth = ReferencedBufferHeight * _aspect;
                 float _targetHeight = ReferencedBufferHeight;
                 BackgroundQuad.SetVector("blurScale",
                     new Vector4(1.0f / (_targetWidth * blurScale),
@@ -109,7 +109,7 @@ namespace SporeImageEffects
                 // the bokeh shape turns.
                 for (int i = 1; i <= 6; i++)
                 {
-                    BackgroundQuad.SetVector("dofScatter" + i, RotateByAngle(hexData[i - 1], _t));
+                    BackgroundQuad.SetVector("dofScatter" + i, RotateByAngle(hexData[i - 1], _angle));
                 }
                 var rtBackGround = RenderTexture.GetTemporary((int)_targetWidth,
                     (int)_targetHeight, 0, source.format);
@@ -120,7 +120,7 @@ namespace SporeImageEffects
                 for (int i = 1; i <= 6; i++)
                 {
                     BackgroundQuad.SetVector("dofScatter" + i,
-                        RotateByAngle(hexData[i - 1], _t * 2));
+                        RotateByAngle(hexData[i - 1], _angle * 2));
                 }
                 Graphics.Blit(rtBackGround, destination, BackgroundQuad, 0);
                 RenderTexture.ReleaseTemporary(rtBackGround);
