@@ -144,11 +144,11 @@ namespace SporeImageEffects
 
     private void SetupGlowCamera()
     {
-      Camera component = GetComponent<Camera>();
+      Camera mainCamera = GetComponent<Camera>();
       // If no layer is named Distort, NameToLayer returns -1 and 1 << -1 sets bit 31.
-      component.cullingMask |= (1 << LayerMask.NameToLayer("Distort"));
+      mainCamera.cullingMask |= (1 << LayerMask.NameToLayer("Distort"));
       // CopyFrom overwrites every camera setting, so the overrides below must come after it.
-      GlowCamera.CopyFrom(component);
+      GlowCamera.CopyFrom(mainCamera);
       GlowCamera.clearFlags = CameraClearFlags.SolidColor;
       GlowCamera.rect = new Rect(0f, 0f, 1f, 1f);
       GlowCamera.allowHDR = false;
