@@ -52,7 +52,7 @@ public class GameManager : MonoBehaviour
 	public float  zoom = 1;
 	void Awake()
 	{
-		Application.targetFrameRate = 60;
+		Application.targetFrameRate = GlobalDefine.kNormalFrameRate;
 		// instance is only assigned here, so it stays null until this Awake has run.
 		m_instance = this;
 		DontDestroyOnLoad( this );
