@@ -39,12 +39,12 @@ public class Utility
     /// <summary>
     /// 4800秒输出80:00
     /// </summary>
-    public static string IntToTimeStr(int i)
+    public static string IntToTimeStr(int totalSeconds)
     {
         // Minutes do not roll over into hours, so 3661 gives "61:01". Negative input gives strings
         // like "-1:-1".
-        int minutes = i / 60;
-        int seconds = i % 60;
+        int minutes = totalSeconds / GlobalDefine.kSecondsPerMin;
+        int seconds = totalSeconds % GlobalDefine.kSecondsPerMin;
         return minutes.ToString().PadLeft(2,'0') + ":" + seconds.ToString().PadLeft(2, '0');
     }
 }
