@@ -15,15 +15,15 @@ public static class UserManager
 
     public static string localDataJson = string.Empty;
 
-    private static int m_c = 0;
+    private static int m_counter = 0;
     /// <summary>
     /// Every read returns the current value and then increments it, so reading it twice gives two
     /// different numbers. Use the setter to reset it.
     /// </summary>
-    public static int c
+    public static int counter
     {
-        get { return m_c++; }
-        set { m_c = value; }
+        get { return m_counter++; }
+        set { m_counter = value; }
     }
 
     //blue
