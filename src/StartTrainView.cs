@@ -724,16 +724,16 @@ public class StartTrainView : ViewBase
     /// <summary>
     /// 把数字的时间转为字符串
     /// </summary>
-    /// <param name="i"></param>
+    /// <param name="time"></param>
     /// <returns></returns>
-    string IntToTimeStr(int i)
+    string IntToTimeStr(int time)
     {
-        // Despite the names, this splits seconds into minutes and seconds. For example, 125 gives
+        // This splits seconds into minutes and seconds. For example, 125 gives
         // "02:05". Minutes are padded to at least two digits and never wrap, so 6000 gives
         // "100:00".
-        int hour = i / 60;
-        int second = i % 60;
-        return hour.ToString().PadLeft(2, '0') + ":" + second.ToString().PadLeft(2, '0');
+        int minute = time / 60;
+        int second = time % 60;
+        return minute.ToString().PadLeft(2, '0') + ":" + second.ToString().PadLeft(2, '0');
     }
     #endregion
 }
