@@ -626,7 +626,7 @@ public class StartTrainView : ViewBase
 
             // Camera changes every 2 seconds while this runs, even before trainState is set, but
             // not on the first tick.
-            if (cameraTime != 0 && cameraTime % 2 == 0)
+            if (cameraTime != 0 && cameraTime % GlobalDefine.kTimeSportCameraChangeTime == 0)
             {
                 RandomCamera();
             }
@@ -708,9 +708,9 @@ public class StartTrainView : ViewBase
 
                         // The state check means the finish popup and cheer play only once per task
                         // per day. After that the state key is 1 and the branch is skipped.
-                        if ((todayTrainTime + thisTrainTime) / 60 >= ConfigDataTask.order_Dic[i + 1].target && PlayerPrefs.GetInt(GlobalDefine.kKeyTaskState(i + 1, ViewCommonElement.currentData), 0) == 0)
+                        if ((todayTrainTime + thisTrainTime) / 60 >= ConfigDataTask.order_Dic[i + 1].target && PlayerPrefs.GetInt(GlobalDefine.kKeyTaskState(i + 1, ViewCommonElement.currentData), (int)TaskState.NotFinish) == (int)TaskState.NotFinish)
                         {
-                            PlayerPrefs.SetInt(GlobalDefine.kKeyTaskState(i + 1, ViewCommonElement.currentData), 1);
+                            PlayerPrefs.SetInt(GlobalDefine.kKeyTaskState(i + 1, ViewCommonElement.currentData), (int)TaskState.Finish);
                             WindLabelManager.instante.PlayTaskFinish(ConfigDataTask.order_Dic[i + 1].introduce);
                             Notification.Push(NotificationType.Sounds, SoundsEvent.PlaySound, GlobalDefine.kKeyCv(coachId, "Encourage"));
                         }
