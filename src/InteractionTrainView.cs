@@ -119,7 +119,7 @@ public class InteractionTrainView : ViewBase
         SportNameLabel.text = ConfigDataSport.id_Dic[currentSportId].name;
         FinishNumLabel.text = currentFinishSportNum.ToString();
         TargetNumLabel.text = ConfigDataSport.id_Dic[currentSportId].interactionTargetValue.ToString();
-        ThisTrainTimeLabel.text = Utility.IntToTimeStr(thisTrainTime); ;
+        ThisTrainTimeLabel.text = Utility.IntToTimeStr(thisTrainTime);
 
         CameraLerpChange.instance.Change(ConfigDataSport.id_Dic[currentSportId].cameraData[0]);
 
@@ -273,9 +273,9 @@ public class InteractionTrainView : ViewBase
             //训练次数
             FinishNumLabel.text = (++currentFinishSportNum).ToString();
             //个人信息界面训练次数显示
-            int num = PlayerPrefs.GetInt(GlobalDefine.kKeyDataTrainNumber(ViewCommonElement.currentData), 0);
-            num += 1;
-            PlayerPrefs.SetInt(GlobalDefine.kKeyDataTrainNumber(ViewCommonElement.currentData), num);
+            int trainNumber = PlayerPrefs.GetInt(GlobalDefine.kKeyDataTrainNumber(ViewCommonElement.currentData), 0);
+            trainNumber += 1;
+            PlayerPrefs.SetInt(GlobalDefine.kKeyDataTrainNumber(ViewCommonElement.currentData), trainNumber);
 
             // Halfway voice tip is based on targetValue, not interactionTargetValue; with integer
             // division a target of 15 fires the tip at rep 7.
@@ -303,7 +303,7 @@ public class InteractionTrainView : ViewBase
                     PlayerPrefs.SetInt(GlobalDefine.kKeyTaskProgress(i + 1, ViewCommonElement.currentData), PlayerPrefs.GetInt(GlobalDefine.kKeyDataTrainNumber(ViewCommonElement.currentData)));
                     // Only a task still NotFinish can complete, so its toast and voice line play
                     // once per save slot.
-                    if (num >= ConfigDataTask.order_Dic[i + 1].target && PlayerPrefs.GetInt(GlobalDefine.kKeyTaskState(i + 1, ViewCommonElement.currentData), (int)TaskState.NotFinish) == (int)TaskState.NotFinish)
+                    if (trainNumber >= ConfigDataTask.order_Dic[i + 1].target && PlayerPrefs.GetInt(GlobalDefine.kKeyTaskState(i + 1, ViewCommonElement.currentData), (int)TaskState.NotFinish) == (int)TaskState.NotFinish)
                     {
                         PlayerPrefs.SetInt(GlobalDefine.kKeyTaskState(i + 1, ViewCommonElement.currentData), (int)TaskState.Finish);
 
@@ -327,11 +327,11 @@ public class InteractionTrainView : ViewBase
     private void RandomCamera()
     {
         List<CameraFloatData> CameraDatas = ConfigDataSport.id_Dic[currentSportId].cameraData;
-        var m = ConfigDataSport.id_Dic[currentSportId].cameraData.Count;
-        var n = Random.Range(0, m);
+        var cameraCount = ConfigDataSport.id_Dic[currentSportId].cameraData.Count;
+        var randomIndex = Random.Range(0, cameraCount);
         // Change returning false means the chosen shot was rejected, so another is drawn; this
         // recurses without bound if every entry is rejected.
-        if (!CameraLerpChange.instance.Change(CameraDatas[n]))
+        if (!CameraLerpChange.instance.Change(CameraDatas[randomIndex]))
         {
             RandomCamera();
         }
