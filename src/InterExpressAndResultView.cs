@@ -202,7 +202,7 @@ public class InteractionExpressView : ViewBase
         {
             // Counting 0, 1, 2 and so on with a 1 s wait, the camera changes at 2 s, 4 s, 6 s;
             // second 0 keeps the opening view.
-            if (cameraTime != 0 && cameraTime % 2 == 0)
+            if (cameraTime != 0 && cameraTime % GlobalDefine.kTimeSportCameraChangeTime == 0)
                 RandomCamera();
             cameraTime++;
             yield return new WaitForSeconds(1);

@@ -376,7 +376,7 @@ public class SportExpressView : ViewBase
         while (true)
         {
             // Skips time 0 and fires every even second: 2, 4, 6 and so on.
-            if (cameraTime != 0 && cameraTime % 2 == 0)
+            if (cameraTime != 0 && cameraTime % GlobalDefine.kTimeSportCameraChangeTime == 0)
             {
                 RandomCamera();
             }
