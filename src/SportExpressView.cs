@@ -4,12 +4,12 @@ using System.Collections.Generic;
 using System;
 using IXTADOR.Core;
 
+/// <summary>
+/// Shows one exercise of a coach's routine. The routine has three stages: warm-up, training and
+/// relaxation. The screen can step across stage boundaries to the neighbouring exercise.
+/// </summary>
 public class SportExpressView : ViewBase
 {
-    /// <summary>
-    /// Shows one exercise of a coach's routine. The routine has three stages: warm-up, training and
-    /// relaxation. The screen can step across stage boundaries to the neighbouring exercise.
-    /// </summary>
     private GameObject ReturnBtn;
     private GameObject HomeBtn;
 
