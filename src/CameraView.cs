@@ -39,7 +39,7 @@ public class CameraView : ViewBase
     private void RotateOn()
     {
         RotatColliderCamera.GetComponent<DragRotate>().ActiveOrStopDrag(true);
-        Notification.RemoveListener(NotificationType.Camera, 0, RotateOn);
+        Notification.RemoveListener(NotificationType.Camera, (int)CameraEvent.ChangeFinish, RotateOn);
     }
 
     #region 公共方法
@@ -53,7 +53,7 @@ public class CameraView : ViewBase
         Notification.Push<string>(NotificationType.Sounds, SoundsEvent.PlayMusic, GlobalDefine.kMusic_front_bgm);
         // Dragging stays off until the camera notification arrives, so the player cannot rotate
         // during the camera move.
-        Notification.AddListener(NotificationType.Camera, 0, RotateOn, false);
+        Notification.AddListener(NotificationType.Camera, (int)CameraEvent.ChangeFinish, RotateOn, false);
 
         // Moves the camera to this view's fixed pose; the numbers are tuned for this screen.
         CameraLerpChange.instance.Change(0f, 1.65f, 0f, 5f, 180, 0, -2.66f);
@@ -65,7 +65,7 @@ public class CameraView : ViewBase
         // Stops dragging and drops the listener, so a late notification cannot turn dragging back
         // on after the view hides.
         RotatColliderCamera.GetComponent<DragRotate>().ActiveOrStopDrag(false);
-        Notification.RemoveListener(NotificationType.Camera, 0, RotateOn);
+        Notification.RemoveListener(NotificationType.Camera, (int)CameraEvent.ChangeFinish, RotateOn);
     }
 
     #endregion
