@@ -203,7 +203,7 @@ public class LotteryView : ViewBase
         }
 
         //图片
-        string iconName = "Texture/Coach_" + id + "/" + ConfigDataClothes.id_Dic[PlayerPrefs.GetInt(GlobalDefine.kKeyCoachUsingClothesId(id), ConfigDataCoach.id_Dic[id].defaultClothesId)].coachPhoto; ;
+        string iconName = "Texture/Coach_" + id + "/" + ConfigDataClothes.id_Dic[PlayerPrefs.GetInt(GlobalDefine.kKeyCoachUsingClothesId(id), ConfigDataCoach.id_Dic[id].defaultClothesId)].coachPhoto;
         BigCardCoachTextrue.mainTexture = Resources.Load<Texture>(iconName);
 
         //刷新左边教练列表
@@ -214,9 +214,9 @@ public class LotteryView : ViewBase
     private void OnHelpBtn(GameObject go)
     {
         PlayBtnClickSound();
-        object[] args_ = new object[] {
+        object[] args = new object[] {
                 "查阅教练简历规则说明", "1、集齐简历碎片可永久解锁该教练\n2、每次查阅可获得1个简历碎片\n3、已获得的教练不会重复出现简历碎片",
                  "挺好，待会查阅" ,"好的，知道了","ReturnParent"};
-        ViewManager.instance.ShowChildView(ViewType.TipsView, args_);
+        ViewManager.instance.ShowChildView(ViewType.TipsView, args);
     }
 }
