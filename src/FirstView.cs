@@ -106,10 +106,10 @@ public class FirstView : ViewBase
         CharacterManager.instance.character.SetActive(true);
         // The key for task 1 is built from the current date, so this sets a separate flag for each
         // day, and only once per day.
-        if (PlayerPrefs.GetInt(GlobalDefine.kKeyTaskState(1, ViewCommonElement.currentData), 0) == 0)
-            PlayerPrefs.SetInt(GlobalDefine.kKeyTaskState(1, ViewCommonElement.currentData), 1);
+        if (PlayerPrefs.GetInt(GlobalDefine.kKeyTaskState(1, ViewCommonElement.currentData), (int)TaskState.NotFinish) == (int)TaskState.NotFinish)
+            PlayerPrefs.SetInt(GlobalDefine.kKeyTaskState(1, ViewCommonElement.currentData), (int)TaskState.Finish);
         ViewManager.instance.ShowView(ViewType.MainView);
         // Gyro camera control is on only when the Camera preference is exactly 1.
-        Camera.main.GetComponent<GyroController>().enabled = PlayerPrefs.GetInt("Camera", 0) == 1 && true;
+        Camera.main.GetComponent<GyroController>().enabled = PlayerPrefs.GetInt("Camera", 0) == 1;
     }
 }
