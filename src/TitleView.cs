@@ -258,27 +258,27 @@ public class TitleView : ViewBase {
     /// </summary>
     private void ExpressionChangeAndSave<T>(T t, string saveKey) where T : Component {
         
-        FieldInfo[] mouthFields = typeof(T).GetFields();
+        FieldInfo[] expressionFields = typeof(T).GetFields();
 
-        int mouth = PlayerPrefs.GetInt(saveKey, 0);
+        int expressionIndex = PlayerPrefs.GetInt(saveKey, 0);
         // Clear the current expression before advancing, so that only one field holds 100.
-        mouthFields[mouth].SetValue(t,0);
-        mouth++;
+        expressionFields[expressionIndex].SetValue(t,0);
+        expressionIndex++;
         // Wraps to 0 past the last field. For example, with 3 fields the index goes 2 → 0.
-        if (mouth > mouthFields.Length - 1) {
-            mouth = 0;
+        if (expressionIndex > expressionFields.Length - 1) {
+            expressionIndex = 0;
         }
-        PlayerPrefs.SetInt(saveKey,mouth);
+        PlayerPrefs.SetInt(saveKey,expressionIndex);
 
-        mouthFields[mouth].SetValue(t, 100);
+        expressionFields[expressionIndex].SetValue(t, 100);
     }
     private void ExpressionLoad<T>(T t, string saveKey) where T : Component {
 
-        FieldInfo[] mouthFields = typeof(T).GetFields();
+        FieldInfo[] expressionFields = typeof(T).GetFields();
 
-        int mouth = PlayerPrefs.GetInt(saveKey, 0);
+        int expressionIndex = PlayerPrefs.GetInt(saveKey, 0);
         // Sets only the saved slot; other fields keep their current values.
-        mouthFields[mouth].SetValue(t, 100);
+        expressionFields[expressionIndex].SetValue(t, 100);
     }
     private void PlayShowBtnsAnimation() {
     }
