@@ -17,10 +17,10 @@ public class DenfenJinyan : MonoBehaviour {
 	void Start () {
 		string dateMorning=System.DateTime.Now.ToString("yyyyMMdd");
 		 int dangqiandengji=int.Parse(God.DengjiTiqu());
-		int adddJinyan=God.ShengjiJinyan(dangqiandengji);
+		int dengjiShengji=God.ShengjiJinyan(dangqiandengji);
 
 		int shuliang=God.RenwuShuliang(int.Parse(God.DangqiandengjiTiqu()));
-		int info=int.Parse(God.TotalDataTiqu(God.kemu,dateMorning));
+		int total=int.Parse(God.TotalDataTiqu(God.kemu,dateMorning));
 
 		int yongshi=God.RenwuYongshi(int.Parse(God.DangqiandengjiTiqu()));
 		int best=int.Parse(God.BestDataTiqu(God.kemu,dateMorning));
@@ -33,7 +33,7 @@ public class DenfenJinyan : MonoBehaviour {
 		int gongji =0;//获得奖励经验的显示情况思路：在最后获得经验达到升级经验之前设置一个变化量，表示获得经验的减影
 		// Each daily task is rewarded once per subject and day: the stored flag blocks a second
 		// award.
-		if(  info >= shuliang && !ShuliangGet ){//且之前未获得过奖励
+		if(  total >= shuliang && !ShuliangGet ){//且之前未获得过奖励
 			God.JinyanCunru(10);
 			God.PanduanShuliangRenwuCunru(God.kemu,dateMorning);
 			gongji+=10;
@@ -57,13 +57,13 @@ public class DenfenJinyan : MonoBehaviour {
 		int jinyan=int.Parse(God.JinyanTiqu());
 
 		//进行判断，如果有升级
-		bool qiandengji=false;
+		bool shengji=false;
 		// Compared against the threshold of the level held before this visit.
-		if(int.Parse(God.JinyanTiqu())>=adddJinyan){
+		if(int.Parse(God.JinyanTiqu())>=dengjiShengji){
 			// Must run after the threshold for the old level is taken, or the new level's
 			// threshold would be used.
 			God.DengjiCunru();//获取前后不能混乱，否则可能会获得到错误的当前等级
-			qiandengji=true;
+			shengji=true;
 		}
 		//升级后的值
 		int dangqiandengji2=int.Parse(God.DengjiTiqu());
@@ -72,7 +72,7 @@ public class DenfenJinyan : MonoBehaviour {
 		int dengjiShengji2=God.ShengjiJinyan(dangqiandengji2);
 
 		base.GetComponent<UILabel>().text=jinyan.ToString()+" /"+dengjiShengji2.ToString();
-		if(qiandengji==true){
+		if(shengji==true){
 			defenDengji.GetComponent<UILabel>().text="LV"+dangqiandengji2.ToString()+" ▲";	
 			defenDengji.GetComponent<UILabel>().color=new Color(0,1,0);
 		}else{
