@@ -148,8 +148,8 @@ if(Application.platform == RuntimePlatform.WindowsEditor || Application.platform
 	/// <summary>
 	/// 1 is sit-ups, 2 push-ups, 3 squats; any other value leaves the camera unchanged.
 	/// </summary>
-	private void Qiejintou(int a){//调用的参数，0表示不、1表示仰卧起坐，2表示俯卧撑，3表示深蹲
-		if(a==1){
+	private void Qiejintou(int kemu){//调用的参数，0表示不、1表示仰卧起坐，2表示俯卧撑，3表示深蹲
+		if(kemu==1){
 			int zhi =UnityEngine.Random.Range(0,7);
 			
 			switch(zhi){
@@ -180,7 +180,7 @@ if(Application.platform == RuntimePlatform.WindowsEditor || Application.platform
 				break;
 			}
 		}
-		if(a==2){
+		if(kemu==2){
 			int zhi =UnityEngine.Random.Range(0,7);
 			
 			switch(zhi){
@@ -212,7 +212,7 @@ if(Application.platform == RuntimePlatform.WindowsEditor || Application.platform
 				break;
 
 		}
-		}else if(a==3){
+		}else if(kemu==3){
 			int zhi =UnityEngine.Random.Range(0,13);
 
 			switch(zhi){
@@ -266,13 +266,13 @@ if(Application.platform == RuntimePlatform.WindowsEditor || Application.platform
 	}
 	
 	/// <summary>
-	/// a,b,c place the pivot, d,e,f rotate it in degrees, g is the camera's distance along its
-	/// local z axis, and h is the field of view.
+	/// x,y,z place the pivot, angleX,angleY,angleZ rotate it in degrees, and distance is the
+	/// camera's distance along its local z axis.
 	/// </summary>
-	private void Qiejintou2(float a,float b,float c,float d,float e,float f,float g,float h){
-		zhongxin.transform.position=new Vector3(a,b,c);
-		zhongxin.transform.eulerAngles=new Vector3(d,e,f);
-		mainC.transform.localPosition=new Vector3(0,0,g);
-		mainC.GetComponent<Camera>().fieldOfView=h;
+	private void Qiejintou2(float x,float y,float z,float angleX,float angleY,float angleZ,float distance,float fieldOfView){
+		zhongxin.transform.position=new Vector3(x,y,z);
+		zhongxin.transform.eulerAngles=new Vector3(angleX,angleY,angleZ);
+		mainC.transform.localPosition=new Vector3(0,0,distance);
+		mainC.GetComponent<Camera>().fieldOfView=fieldOfView;
 	}
 }
