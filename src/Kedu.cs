@@ -32,7 +32,7 @@ public class Kedu : MonoBehaviour {
 
     // Use this for initialization
     void Start() {
-        pingmujiaozhengxishu = (float) Screen.width * 1.0f / Screen.height * 1.0f / 1.7777778f;
+        pingmujiaozhengxishu = Screen.width * 1.0f / Screen.height * 1.0f / 1.7777778f;
 
 
 		
@@ -137,15 +137,15 @@ public class Kedu : MonoBehaviour {
 
 						GameObject dian = (GameObject)Instantiate (dianlan);
 						dian.transform.parent = uiroot.transform;
-						dian.transform.localPosition = new Vector3 (-435+29.35f*(float)i,-164+(float)suofangweizhi * (float)temp,0);
+						dian.transform.localPosition = new Vector3 (-435+29.35f*i,-164+suofangweizhi * temp,0);
 
 						// Converts the local position to 0..1. x shifts by half the scaled 1280
 						// width, and y shifts by 360 over 720. For example, day 1 at 16:9 gives
 						// (-405.65 + 640) / 1280 ≈ 0.183.
-						zuobiao[i-1] = new Vector2 ((-435+29.35f*(float)i+640*pingmujiaozhengxishu) / (1280*pingmujiaozhengxishu) , (-164+(float)suofangweizhi * (float)temp+360) / (720));
+						zuobiao[i-1] = new Vector2 ((-435+29.35f*i+640*pingmujiaozhengxishu) / (1280*pingmujiaozhengxishu) , (-164+suofangweizhi * temp+360) / (720));
 						dian.transform.localScale = new Vector3 (1, 1, 1);
 					} else {
-						zuobiao[i-1] = new Vector2 ((-435+29.35f*(float)i+640*pingmujiaozhengxishu) / (1280*pingmujiaozhengxishu) , (-164f+360) / (720)) ;
+						zuobiao[i-1] = new Vector2 ((-435+29.35f*i+640*pingmujiaozhengxishu) / (1280*pingmujiaozhengxishu) , (-164f+360) / (720)) ;
 
 					}
 					
@@ -222,14 +222,14 @@ public class Kedu : MonoBehaviour {
 						dian.transform.parent = uiroot.transform;
 						// Subtracting from the top edge (107) places a shorter time higher on the
 						// chart. With a scale of 120, 60 seconds sits at 107 - 135.5 = -28.5.
-						dian.transform.localPosition = new Vector3 (-435+29.35f*(float)i,107-(float)271 / (float)horizscale * (float)temp,0);
+						dian.transform.localPosition = new Vector3 (-435+29.35f*i,107-(float)271 / (float)horizscale * temp,0);
 						dian.transform.localScale = new Vector3 (1, 1, 1);
 
-						zuobiao[i-1] = new Vector2 ((-435+29.35f*(float)i+640*pingmujiaozhengxishu) / (1280*pingmujiaozhengxishu) , (107-(float)271 / (float)horizscale * (float)temp+360) / (720)); 
+						zuobiao[i-1] = new Vector2 ((-435+29.35f*i+640*pingmujiaozhengxishu) / (1280*pingmujiaozhengxishu) , (107-(float)271 / (float)horizscale * temp+360) / (720)); 
 					} else {
 						// A missing day is pinned to the bottom baseline, the same as a zero
 						// total.
-						zuobiao[i-1] = new Vector2 ((-435+29.35f*(float)i+640*pingmujiaozhengxishu) / (1280*pingmujiaozhengxishu) , (-164f+360) / (720)); 
+						zuobiao[i-1] = new Vector2 ((-435+29.35f*i+640*pingmujiaozhengxishu) / (1280*pingmujiaozhengxishu) , (-164f+360) / (720)); 
 
 					}
 					
@@ -286,11 +286,11 @@ public class Kedu : MonoBehaviour {
 
 					GameObject dian = (GameObject)Instantiate (dianlan);
 					dian.transform.parent = uiroot.transform;
-					dian.transform.localPosition = new Vector3 (-435+29.35f*(float)i, -164+(float)suofangweizhi * (float)temp / 100f, 0);
-					zuobiao[i-1] = new Vector2 ((-435+29.35f*(float)i+640*pingmujiaozhengxishu) / (1280*pingmujiaozhengxishu) , (-164+(float)suofangweizhi * (float)temp / 100+360) / (720));
+					dian.transform.localPosition = new Vector3 (-435+29.35f*i, -164+suofangweizhi * temp / 100f, 0);
+					zuobiao[i-1] = new Vector2 ((-435+29.35f*i+640*pingmujiaozhengxishu) / (1280*pingmujiaozhengxishu) , (-164+suofangweizhi * temp / 100+360) / (720));
 					dian.transform.localScale = new Vector3 (1, 1, 1);
 				} else {
-					zuobiao[i-1] = new Vector2 ((-435+29.35f*(float)i+640*pingmujiaozhengxishu) / (1280*pingmujiaozhengxishu) , (-164f+360) / (720)) ;
+					zuobiao[i-1] = new Vector2 ((-435+29.35f*i+640*pingmujiaozhengxishu) / (1280*pingmujiaozhengxishu) , (-164f+360) / (720)) ;
 
 				}
 				
