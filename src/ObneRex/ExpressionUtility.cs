@@ -40,50 +40,42 @@ namespace ObneRex
 
         public static float Lerp3DEyeTracking(float currentVal, float targetVal, float blendSpeed)
         {
-            float cCurrentVal = currentVal;
-            float cBlendSpeed = blendSpeed;
-            float cTargetVal = targetVal;
-
             // The current value is held to 0..100 before stepping.
-            cCurrentVal = ClampValue(cCurrentVal, 100f);
+            currentVal = ClampValue(currentVal, 100f);
             
-            if (targetVal > cCurrentVal)
+            if (targetVal > currentVal)
             {
-                cCurrentVal += cBlendSpeed;
+                currentVal += blendSpeed;
             }
-            else if (targetVal < cCurrentVal)
+            else if (targetVal < currentVal)
             {
-                cCurrentVal -= cBlendSpeed;
+                currentVal -= blendSpeed;
             }
 
             // The result is capped at 0..targetVal, never above the target.
-            return ClampValue(cCurrentVal, cTargetVal);
+            return ClampValue(currentVal, targetVal);
         }
 
         public static float LerpRangeOfMotion(float currentVal, float blendSpeed, float rangeOfMotion, ExpressionUtility.BlendDirection blendDirection)
         {
-            float cCurrentVal = currentVal;
-            float cBlendSpeed = blendSpeed;
-            float cRangeOfMotion = rangeOfMotion;
-            ExpressionUtility.BlendDirection cBlendDirection = blendDirection;
-            cCurrentVal = ExpressionUtility.ClampValue(cCurrentVal, 100f);
+            currentVal = ExpressionUtility.ClampValue(currentVal, 100f);
             // Above the range it steps down without clamping, e.g. 80 with range 60 and speed 5
             // gives 75.
-            if (cCurrentVal > cRangeOfMotion)
+            if (currentVal > rangeOfMotion)
             {
-                return cCurrentVal - cBlendSpeed;
+                return currentVal - blendSpeed;
             }
 
-            if (cBlendDirection == ExpressionUtility.BlendDirection.Increment)
+            if (blendDirection == ExpressionUtility.BlendDirection.Increment)
             {
-                cCurrentVal += cBlendSpeed;
+                currentVal += blendSpeed;
             }
             else
             {
-                cCurrentVal -= cBlendSpeed;
+                currentVal -= blendSpeed;
             }
 
-            return ExpressionUtility.ClampValue(cCurrentVal, cRangeOfMotion);
+            return ExpressionUtility.ClampValue(currentVal, rangeOfMotion);
         }
 
         public static Texture2D LoadResource(string resourceName)
