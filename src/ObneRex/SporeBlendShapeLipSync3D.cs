@@ -169,7 +169,7 @@ namespace ObneRex
             this.prevIsTalking = this.isTalking;
             if (this.audioSrc != null)
             {
-                if (!(this.audioSrc.clip != null) && this.audioClip != null)
+                if (this.audioSrc.clip == null && this.audioClip != null)
                 {
                     this.audioSrc.clip = this.audioClip;
                 }
@@ -467,7 +467,7 @@ namespace ObneRex
             {
                 if (this.broadcastReceivers.Length > this.broadcastReceiversCount)
                 {
-                    this.broadcastReceiversCount = (int)this.broadcastReceivers.Length;
+                    this.broadcastReceiversCount = this.broadcastReceivers.Length;
                 }
                 if (this.propagateToChildren)
                 {
@@ -489,7 +489,7 @@ namespace ObneRex
         {
             while (true)
             {
-                float num = 0f;
+                float sum = 0f;
                 if (this.audioSrc != null)
                 {
                     if (this.audioSrc.isPlaying)
@@ -498,12 +498,12 @@ namespace ObneRex
                     }
                     else
                     {
-                        System.Array.Clear(this.sample, 0, (int)this.sample.Length);
+                        System.Array.Clear(this.sample, 0, this.sample.Length);
                     }
                 }
-                for (int i = 0; i < (int)this.sample.Length; i++)
+                for (int i = 0; i < this.sample.Length; i++)
                 {
-                    num = num + this.sample[i];
+                    sum = sum + this.sample[i];
                 }
                 if (this.audioSrc != null)
                 {
@@ -523,7 +523,7 @@ namespace ObneRex
                 if (this.writeAverage)
                 {
                     this.average = 0f;
-                    this.average = num / (float)this.sampleSize;
+                    this.average = sum / (float)this.sampleSize;
                 }
                 yield return this.updateSampleDelay;
             }
