@@ -63,7 +63,7 @@ namespace ObneRex
             this.prevIsTalking = this.isTalking;
             if (this.audioSrc != null)
             {
-                if (!(this.audioSrc.clip != null) && this.audioClip != null)
+                if (this.audioSrc.clip == null && this.audioClip != null)
                 {
                     this.audioSrc.clip = this.audioClip;
                 }
@@ -112,16 +112,16 @@ namespace ObneRex
         /// <returns>The emotion control helper.</returns>
         public SporeSequenceFrameControlHelper FindEmotionControlHelper()
         {
-            SporeSequenceFrameControlHelper EmotionControl = this.EmotionControl;
+            SporeSequenceFrameControlHelper emotionControl = this.EmotionControl;
             if (this.EmotionControl == null)
             {
-                EmotionControl = base.GetComponent<SporeSequenceFrameControlHelper>();
-                if (EmotionControl == null)
+                emotionControl = base.GetComponent<SporeSequenceFrameControlHelper>();
+                if (emotionControl == null)
                 {
-                    EmotionControl = base.gameObject.AddComponent<SporeSequenceFrameControlHelper>();
+                    emotionControl = base.gameObject.AddComponent<SporeSequenceFrameControlHelper>();
                 }
             }
-            return EmotionControl;
+            return emotionControl;
         }
         private void LateUpdate()
         {
@@ -164,10 +164,10 @@ namespace ObneRex
                 UnityEngine.Object resource = Resources.Load(resourceClipName) as AudioClip;
                 if (resource != null)
                 {
-                    AudioClip emotionControl = (AudioClip)resource;
-                    if (emotionControl != null)
+                    AudioClip clip = (AudioClip)resource;
+                    if (clip != null)
                     {
-                        this.audioClip = emotionControl;
+                        this.audioClip = clip;
                     }
                     if (this.audioSrc != null)
                     {
@@ -268,7 +268,7 @@ namespace ObneRex
         {
             while (true)
             {
-                float num = 0f;
+                float sum = 0f;
                 if (this.audioSrc != null)
                 {
                     if (this.audioSrc.isPlaying)
@@ -277,12 +277,12 @@ namespace ObneRex
                     }
                     else
                     {
-                        Array.Clear(this.sample, 0, (int)this.sample.Length);
+                        Array.Clear(this.sample, 0, this.sample.Length);
                     }
                 }
-                for (int i = 0; i < (int)this.sample.Length; i++)
+                for (int i = 0; i < this.sample.Length; i++)
                 {
-                    num = num + this.sample[i];
+                    sum = sum + this.sample[i];
                 }
                 if (this.audioSrc != null)
                 {
@@ -302,7 +302,7 @@ namespace ObneRex
                 if (this.writeAverage)
                 {
                     this.average = 0f;
-                    this.average = num / (float)this.sampleSize;
+                    this.average = sum / (float)this.sampleSize;
                 }
                 yield return this.updateSampleDelay;
                 this.UpdateShape();
@@ -315,47 +315,46 @@ namespace ObneRex
             if (this.average < this.saySmallTrigger)
             {
                 this.say = "Rest";               
-                int i = GetIndexFromGroup(this.moodGroupId, this.sayRestIndex);
+                int mouthIndex = GetIndexFromGroup(this.moodGroupId, this.sayRestIndex);
                 if (EmotionControl != null)
                 {
-                    this.EmotionControl.OverWriteMouth(i, 0);
+                    this.EmotionControl.OverWriteMouth(mouthIndex, 0);
                 }
             }
             else if (this.average < this.sayMediumTrigger)
             {
                 this.say = "Small";
-                int i = GetIndexFromGroup(this.moodGroupId, this.saySmallIndex);
+                int mouthIndex = GetIndexFromGroup(this.moodGroupId, this.saySmallIndex);
                 if (EmotionControl != null)
                 {
-                    this.EmotionControl.OverWriteMouth(i, 0);
+                    this.EmotionControl.OverWriteMouth(mouthIndex, 0);
                 }
                
             }
             else if (this.average < this.sayLargeTrigger)
             {
                 this.say = "Medium";
-                int i = GetIndexFromGroup(this.moodGroupId, this.sayMediumIndex);
+                int mouthIndex = GetIndexFromGroup(this.moodGroupId, this.sayMediumIndex);
                 if (EmotionControl != null)
                 {
-                    this.EmotionControl.OverWriteMouth(i, 0);
+                    this.EmotionControl.OverWriteMouth(mouthIndex, 0);
                 }
                
             }
             else
             {
                 this.say = "Large";
-                int i = GetIndexFromGroup(this.moodGroupId, this.sayLargeIndex);
+                int mouthIndex = GetIndexFromGroup(this.moodGroupId, this.sayLargeIndex);
                 if (EmotionControl != null)
                 {
-                    this.EmotionControl.OverWriteMouth(i, 0);
+                    this.EmotionControl.OverWriteMouth(mouthIndex, 0);
                 }
                
             }
         }
         private int GetIndexFromGroup(int Groupid, int sayIndex)
         {
-            int index=sayIndex;
-            return index;
+            return sayIndex;
         }
     }
 }
