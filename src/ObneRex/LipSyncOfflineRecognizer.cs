@@ -100,20 +100,20 @@ namespace ObneRex
                     {
                         case ERecognizerLanguage.Japanese:
                             currentVowels = vowelsByFormantJP;
-                            currentVowelFormantCeilValues = vowelFormantFloorJP;
+                            currentVowelFormantFloorValues = vowelFormantFloorJP;
                             break;
                         case ERecognizerLanguage.Chinese:
                             currentVowels = vowelsByFormantCN;
-                            currentVowelFormantCeilValues = vowelFormantFloorCN;
+                            currentVowelFormantFloorValues = vowelFormantFloorCN;
                             break;
                     }
 
                     // The floors are ascending and the loop does not break, so the last floor
                     // below the formant wins. For example, 320 Hz in Japanese gives "e". A formant
                     // of 0 stays null, the same as silence.
-                    for (int j = 0; j < currentVowelFormantCeilValues.Length; j++)
+                    for (int j = 0; j < currentVowelFormantFloorValues.Length; j++)
                     {
-                        if (formantArray[0] > currentVowelFormantCeilValues[j])
+                        if (formantArray[0] > currentVowelFormantFloorValues[j])
                         {
                             resultArray[i] = currentVowels[j];
                         }
@@ -148,7 +148,7 @@ namespace ObneRex
         // result
         private float[] formantArray;
         private string[] currentVowels;
-        private float[] currentVowelFormantCeilValues;
+        private float[] currentVowelFormantFloorValues;
 
         // Japanese vowel formant
         private string[] vowelsByFormantJP = new string[]
