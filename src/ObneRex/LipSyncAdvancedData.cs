@@ -42,14 +42,14 @@ namespace ObneRex
 
         
         /// <summary>
-        /// Creates num entries with Index 0..num-1, each at full weight 100. A num of 0 gives an
-        /// empty list.
+        /// Creates count entries with Index 0..count-1, each at full weight 100. A count of 0 gives
+        /// an empty list.
         /// </summary>
-        public propertyMultiValue(int num, string name = "New Blend")
+        public propertyMultiValue(int count, string name = "New Blend")
         {
             this.name = name;            
             this.Data = new List<propertyBlendShapeValue>();
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < count; i++)
             {
                 this.Data.Add(new propertyBlendShapeValue(i));
             }            
