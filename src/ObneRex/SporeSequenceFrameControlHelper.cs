@@ -318,10 +318,10 @@ namespace ObneRex
 				mat.SetFloat(Uniforms._SizeX,RowValue);
 				mat.SetFloat(Uniforms._SizeY,ColumnValue);
 
-				var tex1 = Atlas.items[_AtlasIndex].EmotionTexture;
-				if(tex1!=null)
+				var texture = Atlas.items[_AtlasIndex].EmotionTexture;
+				if(texture!=null)
 				{
-					mat.SetTexture(Uniforms._MainTex,tex1);
+					mat.SetTexture(Uniforms._MainTex,texture);
 				}
             }
 			
