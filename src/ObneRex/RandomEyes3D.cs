@@ -445,28 +445,28 @@ namespace ObneRex {
                         // Assumes blendShapesList[i] holds the names of skinnedMeshRenderers[i].
                         // GetBlendShapesFormSkin inserts a "None" entry for null renderers so
                         // positions stay aligned.
-                        string[] tempArray = blendShapesList[i];
-                        for (int b = 0; b < tempArray.Length; b++) {
-                            if (tempArray[b].Length >= 5) {
-                                if (tempArray[b].ToLower().Substring(0, 5) == "looku") {
+                        string[] shapeNames = blendShapesList[i];
+                        for (int b = 0; b < shapeNames.Length; b++) {
+                            if (shapeNames[b].Length >= 5) {
+                                if (shapeNames[b].ToLower().Substring(0, 5) == "looku") {
                                     lookUpIndex = b;
                                     // All four look shapes share one lookSkinIndex. The renderer
                                     // of whichever look shape matched last is used for all four.
                                     lookSkinIndex = i;
                                 }
-                                if (tempArray[b].ToLower().Substring(0, 5) == "lookd") {
+                                if (shapeNames[b].ToLower().Substring(0, 5) == "lookd") {
                                     lookDownIndex = b;
                                     lookSkinIndex = i;
                                 }
-                                if (tempArray[b].ToLower().Substring(0, 5) == "lookl") {
+                                if (shapeNames[b].ToLower().Substring(0, 5) == "lookl") {
                                     lookLeftIndex = b;
                                     lookSkinIndex = i;
                                 }
-                                if (tempArray[b].ToLower().Substring(0, 5) == "lookr") {
+                                if (shapeNames[b].ToLower().Substring(0, 5) == "lookr") {
                                     lookRightIndex = b;
                                     lookSkinIndex = i;
                                 }
-                                if (tempArray[b].ToLower() == "blink") {
+                                if (shapeNames[b].ToLower() == "blink") {
                                     blinkIndex = b;
                                     blinkSkinIndex = i;
                                 }
@@ -579,7 +579,7 @@ namespace ObneRex {
         /// Automatically find and create an eye position object for look target calculations
         /// </summary>
         public void FindOrCreateEyePositionGizmo() {
-            Vector3 temp = gameObject.transform.position;
+            Vector3 eyePoint = gameObject.transform.position;
             GameObject headObj = null;
             GameObject leftObj = null;
             GameObject rightObj = null;
@@ -641,20 +641,20 @@ namespace ObneRex {
                     if (leftObj != null && rightObj != null) {
                         // Midpoint of the two eyes: (L - R) * 0.5 + R = (L + R) / 2. For L =
                         // (0.03, 1.6, 0.1) and R = (-0.03, 1.6, 0.1) this gives (0, 1.6, 0.1).
-                        temp = (leftObj.transform.position - rightObj.transform.position) * 0.5f + rightObj.transform.position;
+                        eyePoint = (leftObj.transform.position - rightObj.transform.position) * 0.5f + rightObj.transform.position;
                     }
 
                     // The head position is used only when neither eye was found. With just one eye
                     // found, the position stays at this object's origin.
                     if (leftObj == null && rightObj == null && headObj != null) {
-                        temp = headObj.transform.position;
+                        eyePoint = headObj.transform.position;
                     }
 
                     eyePosition = new GameObject();
                     eyePosition.name = "RandomEyes3D_Eye_Position";
                     eyePosition.AddComponent<RandomEyes3DGizmo>();
                     eyePosVerify = eyePosition;
-                    eyePosition.transform.position = temp;
+                    eyePosition.transform.position = eyePoint;
                     // Setting transform.parent keeps the world position already assigned.
                     // Parenting under the head below makes the point follow head animation.
                     eyePosition.transform.parent = gameObject.transform;
@@ -684,8 +684,8 @@ namespace ObneRex {
                     SkinnedMeshRenderer smr = skinnedMeshRenderers[i];
                     // A null renderer yields a single "None" entry, keeping list positions aligned
                     // with skinnedMeshRenderers.
-                    string[] stringArray = GetBlendShapesFormSkin(smr);
-                    blendShapesList.Add(stringArray);
+                    string[] shapeNames = GetBlendShapesFormSkin(smr);
+                    blendShapesList.Add(shapeNames);
                 }
             }
         }
@@ -705,7 +705,7 @@ namespace ObneRex {
                 }
             }
             else {
-                // Stands in for a missing renderer so callers still get one entry per renderer.
+                // Used for a missing renderer so callers still get one entry per renderer.
                 tempBlendShapes = new string[1] { "None" };
             }
             return tempBlendShapes;
