@@ -234,7 +234,7 @@ namespace ObneRex
             }
             if (targetEmotionControlHelper)
             {
-                // Rewritten every frame, so it follows playback rather than the enable state.
+                // Set again every frame, so it follows playback rather than the enable state.
                 targetEmotionControlHelper.isLipSyncOverWriteMouth = isTalking;
             }
 
