@@ -23,7 +23,7 @@ public class FirstView : ViewBase
     protected override void Awake()
     {
         base.Awake();
-        Notification.AddListener(NotificationType.LoadStream, 0, OnStreamFinish);
+        Notification.AddListener(NotificationType.LoadStream, (int)LoadStreamEvent.LoadStreamFinish, OnStreamFinish);
     }
 
     void OnStreamFinish()

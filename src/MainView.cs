@@ -57,7 +57,7 @@ public class MainView : ViewBase
         TaskRedMark.SetActive(false);
         for (int i = 0; i < ConfigDataTask.id_Dic.Count; i++)
         {
-            if (PlayerPrefs.GetInt(GlobalDefine.kKeyTaskState(i + 1, ViewCommonElement.currentData), 0) == (int)CoachStatus.Expired)
+            if (PlayerPrefs.GetInt(GlobalDefine.kKeyTaskState(i + 1, ViewCommonElement.currentData), (int)TaskState.NotFinish) == (int)TaskState.Finish)
             {
                 TaskRedMark.SetActive(true);
                 return;

@@ -124,7 +124,7 @@ public abstract class ViewBase : MonoBehaviour
         gameObject.SetActive(true);
         PlayShowAnim();
         BindUIEventListeners();
-        Notification.AddListener(NotificationType.Diamond, 0, RefreshDiamondLabel, false);
+        Notification.AddListener(NotificationType.Diamond, (int)DiamondEvent.Refresh, RefreshDiamondLabel, false);
         RefreshDiamondLabel();
     }
 
@@ -161,7 +161,7 @@ public abstract class ViewBase : MonoBehaviour
         if (!PlayHideAnim())    // 如果有关闭动画，等关闭动画播放完毕才关闭界面。没有关闭动画，直接关闭
             gameObject.SetActive(false);
         HideAttachView();
-        Notification.RemoveListener(NotificationType.Diamond, 0, RefreshDiamondLabel);
+        Notification.RemoveListener(NotificationType.Diamond, (int)DiamondEvent.Refresh, RefreshDiamondLabel);
     }
     /// <summary>
     /// 播放按钮音效
