@@ -1,5 +1,5 @@
 /// <summary>
-/// Single member with explicit value 0.
+/// The Camera notification's event: the camera move has ended.
 /// </summary>
 public enum CameraEvent
 {

@@ -1,5 +1,5 @@
 /// <summary>
-/// Single member with explicit value 0.
+/// The Diamond notification's event: the diamond count changed.
 /// </summary>
 public enum DiamondEvent
 {

@@ -1,5 +1,5 @@
 /// <summary>
-/// Single member with explicit value 0.
+/// The LoadStream notification's event: the streaming assets are copied.
 /// </summary>
 public enum LoadStreamEvent
 {
